@@ -1,0 +1,128 @@
+namespace Card_Builder.Template_Builder
+{
+	partial class AddTemplate
+	{
+		private System.ComponentModel.IContainer components = null;
+
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing && (components != null))
+			{
+				components.Dispose();
+			}
+			base.Dispose(disposing);
+		}
+
+		private void InitializeComponent()
+		{
+			this.components = new System.ComponentModel.Container();
+			this.btnCreate = new System.Windows.Forms.Button();
+			this.btnCancel = new System.Windows.Forms.Button();
+			this.txtName = new System.Windows.Forms.TextBox();
+			this.label1 = new System.Windows.Forms.Label();
+			this.label2 = new System.Windows.Forms.Label();
+			this.cbCardType = new System.Windows.Forms.ComboBox();
+			this.ttHover = new System.Windows.Forms.ToolTip(this.components);
+			this.SuspendLayout();
+			// 
+			// btnCreate
+			// 
+			this.btnCreate.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+			this.btnCreate.DialogResult = System.Windows.Forms.DialogResult.OK;
+			this.btnCreate.Enabled = false;
+			this.btnCreate.Location = new System.Drawing.Point(113, 123);
+			this.btnCreate.Margin = new System.Windows.Forms.Padding(4);
+			this.btnCreate.Name = "btnCreate";
+			this.btnCreate.Size = new System.Drawing.Size(107, 28);
+			this.btnCreate.TabIndex = 2;
+			this.btnCreate.Text = "Create";
+			this.btnCreate.UseVisualStyleBackColor = true;
+			this.btnCreate.Click += new System.EventHandler(this.btnCreate_Click);
+			// 
+			// btnCancel
+			// 
+			this.btnCancel.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+			this.btnCancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+			this.btnCancel.Location = new System.Drawing.Point(228, 123);
+			this.btnCancel.Margin = new System.Windows.Forms.Padding(4);
+			this.btnCancel.Name = "btnCancel";
+			this.btnCancel.Size = new System.Drawing.Size(107, 28);
+			this.btnCancel.TabIndex = 3;
+			this.btnCancel.Text = "Cancel";
+			this.btnCancel.UseVisualStyleBackColor = true;
+			// 
+			// txtName
+			// 
+			this.txtName.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
+			this.txtName.Location = new System.Drawing.Point(19, 88);
+			this.txtName.Margin = new System.Windows.Forms.Padding(4);
+			this.txtName.MaxLength = 128;
+			this.txtName.Name = "txtName";
+			this.txtName.Size = new System.Drawing.Size(315, 22);
+			this.txtName.TabIndex = 1;
+			this.txtName.Text = "Template";
+			// 
+			// label1
+			// 
+			this.label1.AutoSize = true;
+			this.label1.Location = new System.Drawing.Point(15, 68);
+			this.label1.Margin = new System.Windows.Forms.Padding(4, 0, 4, 0);
+			this.label1.Name = "label1";
+			this.label1.Size = new System.Drawing.Size(49, 17);
+			this.label1.TabIndex = 6;
+			this.label1.Text = "Name:";
+			// 
+			// label2
+			// 
+			this.label2.AutoSize = true;
+			this.label2.Location = new System.Drawing.Point(15, 9);
+			this.label2.Margin = new System.Windows.Forms.Padding(4, 0, 4, 0);
+			this.label2.Name = "label2";
+			this.label2.Size = new System.Drawing.Size(78, 17);
+			this.label2.TabIndex = 8;
+			this.label2.Text = "Card Type:";
+			// 
+			// cbCardType
+			// 
+			this.cbCardType.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+			this.cbCardType.FormattingEnabled = true;
+			this.cbCardType.Location = new System.Drawing.Point(18, 30);
+			this.cbCardType.Name = "cbCardType";
+			this.cbCardType.Size = new System.Drawing.Size(317, 24);
+			this.cbCardType.TabIndex = 0;
+			this.ttHover.SetToolTip(this.cbCardType, "Select a card type for which to create a layout");
+			this.cbCardType.SelectedIndexChanged += new System.EventHandler(this.cbCardType_SelectedIndexChanged);
+			// 
+			// AddTemplate
+			// 
+			this.AcceptButton = this.btnCreate;
+			this.AutoScaleDimensions = new System.Drawing.SizeF(8F, 16F);
+			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+			this.CancelButton = this.btnCancel;
+			this.ClientSize = new System.Drawing.Size(347, 162);
+			this.Controls.Add(this.cbCardType);
+			this.Controls.Add(this.label2);
+			this.Controls.Add(this.txtName);
+			this.Controls.Add(this.label1);
+			this.Controls.Add(this.btnCreate);
+			this.Controls.Add(this.btnCancel);
+			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedToolWindow;
+			this.MaximizeBox = false;
+			this.MinimizeBox = false;
+			this.Name = "AddTemplate";
+			this.ShowInTaskbar = false;
+			this.Text = "Add Template";
+			this.Load += new System.EventHandler(this.AddTemplate_Load);
+			this.ResumeLayout(false);
+			this.PerformLayout();
+		}
+
+		private System.Windows.Forms.Button btnCreate;
+		private System.Windows.Forms.Button btnCancel;
+		private System.Windows.Forms.TextBox txtName;
+		private System.Windows.Forms.Label label1;
+		private System.Windows.Forms.Label label2;
+		private System.Windows.Forms.ComboBox cbCardType;
+		private System.Windows.Forms.ToolTip ttHover;
+	}
+}
