@@ -71,7 +71,7 @@ namespace Card_Builder {
 			}
 		}
 
-		public static int Round(float Value) {
+		public static int Round(this float Value) {
 			return (int)Math.Round(Value);
 		}
 		public static int Floor(float Value) {
@@ -205,7 +205,7 @@ namespace Card_Builder {
 			pb.Value = value;
 		}
 
-		public static string AddTableBrackets(string Name) {
+		public static string AddTableBrackets(this string Name) {
 			if(Name == null) {
 				return Name;
 			}

@@ -15,6 +15,7 @@ namespace Card_Builder {
 			if(Args.Length >= 2) {
 				ToOpen = Args[1];
 			}
+			ErrorLog.ErrorLogger.Initialize();
 			Application.EnableVisualStyles();
 			Application.SetCompatibleTextRenderingDefault(false);
 			Application.Run(new PrintingPress(ToOpen));

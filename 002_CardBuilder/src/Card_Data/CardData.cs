@@ -4,7 +4,7 @@ using Card_Builder.Printing_Press;
 using Card_Builder.Set_Editor;
 using Card_Builder.Template_Builder;
 using Card_Builder.Utilities;
-using GameData;
+using static Card_Builder.GameData;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -807,7 +807,7 @@ namespace Card_Builder.Card_Data
 
     private class CardDataGridViewTag
     {
-      public GameData.GameData GameData { get; set; }
+      public GameData GameData { get; set; }
       public string UserFriendlyName { get; set; }
       public ColumnCollection Columns { get; set; }
       public ToolTip Tooltip { get; set; }
@@ -816,7 +816,7 @@ namespace Card_Builder.Card_Data
       public Func<Preset> GetTemplate { get; set; }
     }
 
-    public static void InitializeCardViewTable(GameData.GameData Game, string UserFriendlyTypeName, DataGridView GridView, Func<Preset> FetchTemplateFunction)
+    public static void InitializeCardViewTable(GameData Game, string UserFriendlyTypeName, DataGridView GridView, Func<Preset> FetchTemplateFunction)
     {
       // Each handler is removed before it is added, so calling this again for a new card type
       // never stacks duplicate handlers.

@@ -2,7 +2,7 @@ using System;
 using System.Windows.Forms;
 using Card_Builder.Utilities;
 using Card_Builder.Printing_Press;
-using GameData;
+using static Card_Builder.GameData;
 using System.Collections.Generic;
 using System.Data;
 using System.Text;

@@ -2,7 +2,7 @@ using Card_Builder.Card_Metadata;
 using Card_Builder.Printing_Press;
 using Card_Builder.Set_Editor;
 using Card_Builder.Utilities;
-using GameData;
+using static Card_Builder.GameData;
 using HtmlAgilityPack;
 using System;
 using System.Collections;
@@ -493,7 +493,7 @@ namespace Card_Builder.Template_Builder
             lblFields.Text = string.Format("Fields({0}):", count);
         }
 
-        public static Preset GetPreset(GameData.GameData Game, int TemplateID)
+        public static Preset GetPreset(GameData Game, int TemplateID)
         {
             byte[] templateData = Game.ExecuteScalar(
             "SELECT " + HelperFunctions.AddTableBrackets(DataColumn) + " FROM " + HelperFunctions.AddTableBrackets(MetaTableName) + " WHERE " + HelperFunctions.AddTableBrackets(IDColumn) + " = @ID",
