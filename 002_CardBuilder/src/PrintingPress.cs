@@ -77,6 +77,15 @@ namespace Card_Builder {
 		}
 
 		/// <summary>
+		/// Shows the help of one window, a text file under Help/ beside the program.
+		/// </summary>
+		public void OpenDocumentation(string Topic) {
+			string file = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Help", Topic + ".txt");
+			string text = File.Exists(file) ? File.ReadAllText(file) : "No help for " + Topic + ".";
+			MessageBox.Show(this, text, ProgramName + " Help", MessageBoxButtons.OK, MessageBoxIcon.Information);
+		}
+
+		/// <summary>
 		/// Reloads every open editor window but Except.
 		/// </summary>
 		internal void RefreshWindows(ChildForm Except) {

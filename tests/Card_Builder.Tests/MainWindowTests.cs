@@ -32,5 +32,31 @@ namespace Card_Builder.Tests
 			}
 			File.Delete(file);
 		}
+	
+		[Fact]
+		public void NewAfterAChangeStartsFromTheEmptyTemplate()
+		{
+			using (var press = new PrintingPress(null))
+			{
+				new GameDataSettings(press).Set("Test", new byte[] { 1 });
+				var changed = press.Game;
+				TestUtil.AnswerMessageBox("No");
+				press.NewGame();
+				Assert.NotSame(changed, press.Game);
+				Assert.Null(new GameDataSettings(press).Get("Test"));
+				Assert.False(press.Changed);
+			}
+		}
+
+		[Fact]
+		public void MissingFileOnTheCommandLineIsRefusedWithoutACrash()
+		{
+			TestUtil.AnswerMessageBox("OK");
+			using (var press = new PrintingPress(Path.Combine(Path.GetTempPath(), "missing" + Guid.NewGuid() + GameData.DefaultFileExtension)))
+			{
+				Assert.Null(press.CurrentFile);
+				Assert.NotNull(press.Game);
+			}
+		}
 	}
 }
