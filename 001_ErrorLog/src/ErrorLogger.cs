@@ -18,11 +18,11 @@ namespace ErrorLog
 
         static ErrorLogger()
         {
-            // Assembly.GetEntryAssembly() returns null when there is no managed entry point, and
-            // the type initializer would then fail.
+            // Assembly.GetEntryAssembly() returns null when there is no managed entry point; this
+            // library's own name is used then.
             ErrorLogDirectory = Path.Combine(
                 Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), 
-                Assembly.GetEntryAssembly().GetName().Name);
+                (Assembly.GetEntryAssembly() ?? typeof(ErrorLogger).Assembly).GetName().Name);
             ErrorLogFilename = DefaultErrorFilename;
         }
 
