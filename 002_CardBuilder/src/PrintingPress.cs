@@ -125,7 +125,44 @@ namespace Card_Builder {
 				return false;
 			}
 			SetGame(data, Path.GetFullPath(Filename));
+			ReadLayout();
 			return true;
+		}
+
+		/// <summary>
+		/// Stores in the game which editor windows are open, each with its own state.
+		/// </summary>
+		void WriteLayout() {
+			var children = MdiChildren.OfType<ChildForm>().ToList();
+			using (var stream = new MemoryStream()) {
+				using (var writer = new BinaryWriter(stream)) {
+					writer.Write(children.Count);
+					foreach (var child in children) {
+						writer.Write(child.GetType().FullName);
+						child.WriteState(writer);
+					}
+				}
+				new GameDataSettings(this).Set(SettingsKeys.Layout, stream.ToArray());
+			}
+		}
+
+		/// <summary>
+		/// Reopens the editor windows stored in the game; each reads its state before it loads.
+		/// </summary>
+		void ReadLayout() {
+			byte[] layout = new GameDataSettings(this).Get(SettingsKeys.Layout);
+			if (layout == null)
+				return;
+			using (var reader = new BinaryReader(new MemoryStream(layout))) {
+				int count = reader.ReadInt32();
+				for (int i = 0; i < count; i++) {
+					var child = (ChildForm)Activator.CreateInstance(Type.GetType(reader.ReadString()), this);
+					child.ReadState(reader);
+					child.Show();
+				}
+			}
+			Changed = false;
+			UpdateTitle();
 		}
 
 		void OpenWithDialog() {
@@ -142,6 +179,7 @@ namespace Card_Builder {
 		}
 
 		public void SaveGame(string Filename) {
+			WriteLayout();
 			Game.SaveToFile(Filename);
 			CurrentFile = Path.GetFullPath(Filename);
 			Changed = false;
