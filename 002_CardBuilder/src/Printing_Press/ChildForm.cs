@@ -25,9 +25,9 @@ namespace Card_Builder.Printing_Press
 		{
 			PrintingPress = Press;
 			MdiParent = Press;
-			// Queued first, so it runs after the first refresh and before any selection that
-			// OnReadState queues.
-			RootRefresher.AddResolution(FirstLoad);
+			// Runs after the first refresh, unless OnReadState brought back the window's own
+			// selection.
+			RootRefresher.AddResolution(() => { if (!stateRead) FirstLoad(); });
 		}
 
 		protected override void OnLoad(EventArgs e)
@@ -63,7 +63,13 @@ namespace Card_Builder.Printing_Press
 
 		internal void WriteState(BinaryWriter Writer) { OnWriteState(Writer); }
 
-		internal void ReadState(BinaryReader Reader) { OnReadState(Reader); }
+		private bool stateRead;
+
+		internal void ReadState(BinaryReader Reader)
+		{
+			stateRead = true;
+			OnReadState(Reader);
+		}
 
 		/// <summary>
 		/// The window's bounds; subclasses append their own state after them.
