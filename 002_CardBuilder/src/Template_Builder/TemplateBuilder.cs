@@ -397,7 +397,7 @@ namespace Card_Builder.Template_Builder
             // The field list binds directly to the preset's mapping list. The add, move and delete
             // methods change that same list and then call PersistFields.
             lbxFields.DataSource = Preset.GetTableMappings().GetMappings(MappingName) as IList<FieldContent>;
-            lbxFields.DisplayMember = "Name";
+            lbxFields.DisplayMember = "DisplayName";
             // Writing the preset straight after loading it stores a template that has just been
             // given a default preset. Otherwise its data column would stay empty.
             UpdatePresetInDatabase();
