@@ -101,8 +101,8 @@ namespace Card_Builder.Tests
 				Get<TextBox>(d, "txtName").Text = "big";
 				TestUtil.AnswerMessageBox("OK");
 				Click(d, "btnCreate");
-				stayedOpen = d.Visible;
-				Click(d, "btnCancel");
+				// Still open once the refusal has gone back through the dialog's message loop.
+				TestUtil.WhenOpen<AddTemplate>(again => { stayedOpen = true; Click(again, "btnCancel"); });
 			});
 			Click(window, "btnTemplateAdd");
 			Assert.True(stayedOpen);
@@ -165,19 +165,24 @@ namespace Card_Builder.Tests
 		{
 			var window = Open(out PrintingPress press, out int cardType);
 			int id = AddTemplate(window, press, "Big");
-			var refused = new List<bool>();
-			TestUtil.WhenOpen<AddField>(d => {
-				foreach (string source in new[] { "", "Name" })
+			int refusals = 0;
+			// OK with no source, then with a source but no rectangle: each shows a message and
+			// leaves the dialog open.
+			Action<AddField> pressOK = null;
+			pressOK = d => {
+				if (refusals == 2)
 				{
-					Get<ComboBox>(d, "cbSource").SelectedIndex = source == "" ? -1 : 0;
-					TestUtil.AnswerMessageBox("OK");
-					Click(d, "btnOK");
-					refused.Add(d.Visible);
+					Click(d, "btnCancel");
+					return;
 				}
-				Click(d, "btnCancel");
-			});
+				Get<ComboBox>(d, "cbSource").SelectedIndex = refusals - 1;
+				TestUtil.WhenOpen(f => f.Text == "Field Error", f => { refusals++; f.Close(); });
+				Click(d, "btnOK");
+				TestUtil.WhenOpen(pressOK);
+			};
+			TestUtil.WhenOpen(pressOK);
 			Click(window, "btnFieldAdd");
-			Assert.Equal(new[] { true, true }, refused);
+			Assert.Equal(2, refusals);
 			Assert.Empty(Fields(press, id));
 			press.Dispose();
 		}
@@ -199,6 +204,23 @@ namespace Card_Builder.Tests
 			Click(window, "btnFieldUp");
 			Click(window, "btnFieldDelete");
 			Assert.Equal(2, Fields(press, id).Count);
+			press.Dispose();
+		}
+
+		[Fact]
+		public void ChangingTheCardTypeMovesTheTemplateAndItsFieldsToIt()
+		{
+			var window = Open(out PrintingPress press, out int cardType);
+			int id = AddTemplate(window, press, "Big");
+			PlaceField(window, "btnFieldAdd", "Name", 0, 0, 100, 100);
+			press.Game.ExecuteNonQuery("INSERT INTO [PPSys_CardTypeTables] ([Name]) VALUES ('Spell')");
+			press.Game.ExecuteNonQuery("CREATE TABLE " + CardTypes.GetFullTableName("Spell") + " ('ID' INTEGER NOT NULL PRIMARY KEY AUTOINCREMENT, [Name] TEXT)");
+			window.RefreshData();
+			var types = Get<ComboBox>(window, "cbCardType");
+			Assert.Equal("Monster", types.Text);
+			types.SelectedIndex = types.FindStringExact("Spell");
+			Assert.Equal("Spell - Big", Get<ListBox>(window, "lbTemplates").Text);
+			Assert.Equal(CardTypes.GetFullTableName("Spell", false), Fields(press, id).Single().SourceTable);
 			press.Dispose();
 		}
 

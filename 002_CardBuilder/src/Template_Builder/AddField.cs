@@ -188,14 +188,11 @@ namespace Card_Builder
 			if (column == null)
 			{
 				MessageBox.Show("Cannot place the field; no source column was selected.", "Field Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
-				// btnOK carries DialogResult.OK. Resetting it to None keeps the dialog open.
-				DialogResult = DialogResult.None;
 				return;
 			}
 			if (numWidth.Value <= 0 || numHeight.Value <= 0)
 			{
 				MessageBox.Show("Cannot place the field; draw its rectangle on the card or type its size.", "Field Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
-				DialogResult = DialogResult.None;
 				return;
 			}
 
@@ -206,6 +203,8 @@ namespace Card_Builder
 			Field.VerticalPositioning = (ContentPositioningVertical)cbVertical.SelectedItem;
 			Field.MaintainAspectRatio = chkAspectRatio.Checked;
 			Content = Field;
+			// Set here and not on btnOK, as in AddTemplate.
+			DialogResult = DialogResult.OK;
 		}
 	}
 }

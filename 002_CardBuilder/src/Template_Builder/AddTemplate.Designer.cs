@@ -28,7 +28,6 @@ namespace Card_Builder.Template_Builder
 			// btnCreate
 			// 
 			this.btnCreate.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-			this.btnCreate.DialogResult = System.Windows.Forms.DialogResult.OK;
 			this.btnCreate.Enabled = false;
 			this.btnCreate.Location = new System.Drawing.Point(113, 123);
 			this.btnCreate.Margin = new System.Windows.Forms.Padding(4);

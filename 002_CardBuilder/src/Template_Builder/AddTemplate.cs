@@ -58,8 +58,6 @@ namespace Card_Builder.Template_Builder
 			if (cbCardType.SelectedIndex < 0 || cbCardType.SelectedIndex >= cbCardType.Items.Count)
 			{
 				MessageBox.Show("Cannot create template; no card type was selected.", "Create Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
-				// btnCreate carries DialogResult.OK. Resetting it to None keeps the dialog open
-				// after an error.
 				this.DialogResult = DialogResult.None;
 				return;
 			}
@@ -79,6 +77,9 @@ namespace Card_Builder.Template_Builder
 			// The caller reads these after the dialog closes with OK.
 			Template = txtName.Text;
 			SourceType = Convert.ToInt32(cbCardType.SelectedValue);
+			// Set here and not on btnCreate: under Mono a button's DialogResult closes the dialog
+			// even when the click handler resets it to None (mono/mono#12022).
+			this.DialogResult = DialogResult.OK;
 		}
 	}
 }

@@ -311,7 +311,7 @@ namespace Card_Builder.Template_Builder
                         // Setting the combo box from the stored row must not be treated as a user
                         // edit. Otherwise, loading a template would call ChangeCardType.
                         dataBindingCardType = true;
-                        cbCardType.SelectedValue = Convert.ToInt32(reader[CardTypeTableColumn]);
+                        cbCardType.SelectedValue = reader[CardTypeTableColumn];
                         dataBindingCardType = false;
 
                         // A template that has just been added has no stored data yet. It gets a
