@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Card_Builder.Card_Metadata;
 using Card_Builder.Printing_Press;
+using Card_Builder.Template_Builder;
 
 namespace Card_Builder {
 	/// <summary>
@@ -42,6 +43,7 @@ namespace Card_Builder {
 			menu.Items.Add(fileMenu);
 			menu.Items.Add(windowsMenu);
 			AddWindow("Card Types", p => new CardTypes(p));
+			AddWindow("Template Builder", p => new TemplateBuilder(p));
 			MainMenuStrip = menu;
 			Controls.Add(menu);
 
