@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Card_Builder.Printing_Press;
+using Card_Builder.Set_Editor;
 
 namespace Card_Builder {
 	/// <summary>
@@ -40,6 +41,7 @@ namespace Card_Builder {
 			fileMenu.DropDownItems.Add(new ToolStripMenuItem("E&xit", null, (s, e) => Close()));
 			menu.Items.Add(fileMenu);
 			menu.Items.Add(windowsMenu);
+			AddWindow("Deck Editor", p => new DeckEditor(p));
 			MainMenuStrip = menu;
 			Controls.Add(menu);
 
