@@ -26,7 +26,6 @@ namespace Card_Builder.Set_Editor
             // 
             // btnCreate
             // 
-            this.btnCreate.DialogResult = DialogResult.OK;
             this.btnCreate.Location = new Point(113, 64);
             this.btnCreate.Name = "btnCreate";
             this.btnCreate.Size = new Size(107, 28);

@@ -5,7 +5,8 @@ namespace Card_Builder.Set_Editor
 {
     /// <summary>
     /// Asks for the name of a new deck. A name that CanCreateTable refuses is reported and the
-    /// dialog stays open.
+    /// dialog stays open: Create sets DialogResult only for an accepted name, since under Mono
+    /// setting it closes a modal form at once, even if it is set back to None.
     /// </summary>
     public partial class AddDeck : Form
     {
@@ -31,10 +32,10 @@ namespace Card_Builder.Set_Editor
             if (!HelperFunctions.CanCreateTable(txtName.Text, Press.Game, DeckEditor.MetaTableName, DeckEditor.KeyColumn, "deck", out errorMessage))
             {
                 MessageBox.Show(errorMessage, "Create Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                this.DialogResult = DialogResult.None;
                 return;
             }
             NewDeckName = txtName.Text;
+            this.DialogResult = DialogResult.OK;
         }
     }
 }
