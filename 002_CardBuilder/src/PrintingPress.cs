@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using Card_Builder.Card_Metadata;
 using Card_Builder.Printing_Press;
 using Card_Builder.Template_Builder;
+using Card_Builder.Set_Editor;
 
 namespace Card_Builder {
 	/// <summary>
@@ -44,6 +45,7 @@ namespace Card_Builder {
 			menu.Items.Add(windowsMenu);
 			AddWindow("Card Types", p => new CardTypes(p));
 			AddWindow("Template Builder", p => new TemplateBuilder(p));
+			AddWindow("Deck Editor", p => new DeckEditor(p));
 			MainMenuStrip = menu;
 			Controls.Add(menu);
 
