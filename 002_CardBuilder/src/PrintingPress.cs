@@ -88,7 +88,10 @@ namespace Card_Builder {
 		public void OpenDocumentation(string Topic) {
 			string file = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Help", Topic + ".txt");
 			string text = File.Exists(file) ? File.ReadAllText(file) : "No help for " + Topic + ".";
-			MessageBox.Show(this, text, ProgramName + " Help", MessageBoxButtons.OK, MessageBoxIcon.Information);
+			using (var help = new Form { Text = ProgramName + " Help", Size = new System.Drawing.Size(520, 360), StartPosition = FormStartPosition.CenterParent, ShowInTaskbar = false }) {
+				help.Controls.Add(new TextBox { Name = "txtHelp", Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Vertical, Dock = DockStyle.Fill, Text = text.Replace("\r\n", "\n").Replace("\n", Environment.NewLine) });
+				help.ShowDialog(this);
+			}
 		}
 
 		/// <summary>

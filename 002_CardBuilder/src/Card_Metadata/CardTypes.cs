@@ -626,7 +626,7 @@ namespace Card_Builder.Card_Metadata
             int selIndex = Reader.ReadInt32();
             // The index is applied through AddResolution because the list is empty until the
             // refresh binds its data.
-            RootRefresher.AddResolution(() => lbCardTypes.SelectedIndex = selIndex);
+            RootRefresher.AddResolution(() => { lbCardTypes.ClearSelected(); lbCardTypes.SelectedIndex = selIndex; });
         }
 
         #region Types

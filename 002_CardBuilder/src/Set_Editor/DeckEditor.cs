@@ -428,6 +428,23 @@ namespace Card_Builder.Set_Editor
         }
 
         /// <summary>
+        /// Only the deck list index is saved. It must be read back in the same order by OnReadState.
+        /// </summary>
+        protected override void OnWriteState(System.IO.BinaryWriter Writer)
+        {
+            base.OnWriteState(Writer);
+            Writer.Write(lbDecks.SelectedIndex);
+        }
+
+        protected override void OnReadState(System.IO.BinaryReader Reader)
+        {
+            base.OnReadState(Reader);
+            int selIndex = Reader.ReadInt32();
+            // Applied once the refresh has bound the deck list.
+            RootRefresher.AddResolution(() => { lbDecks.ClearSelected(); lbDecks.SelectedIndex = selIndex; });
+        }
+
+        /// <summary>
         /// The list is reloaded in name order, and ControlPersist wraps the rebind.
         /// </summary>
         private void MainRefresher(object sender, EventArgs e)

@@ -444,8 +444,9 @@ namespace Card_Builder.Template_Builder
             int index = Reader.ReadInt32();
             // The saved index is applied only after the refresh has filled the list. Setting it
             // before then would point into an empty list.
-            RootRefresher.AddResolution(() =>
-                lbTemplates.SelectedIndex = index);
+            RootRefresher.AddResolution(() => {
+                lbTemplates.ClearSelected();
+                lbTemplates.SelectedIndex = index; });
         }
 
         /// <summary>
