@@ -349,7 +349,10 @@ namespace Card_Builder
                         // reused for later cards.
                         currentCard.SetResolution(t.CardPpi, t.CardPpi);
                         currentCard.Save(Path.Combine(singleFolder.FullName, GetSingleImageFilename(cardIndex)), ImageFormat.Png);
-                        currentCard.SetResolution(b, a);
+                        // Under Mono (libgdiplus) a new bitmap has a resolution of 0, which
+                        // SetResolution refuses; such a bitmap keeps the card's PPI.
+                        if (a > 0 && b > 0)
+                            currentCard.SetResolution(b, a);
                     }
                 }
                 catch

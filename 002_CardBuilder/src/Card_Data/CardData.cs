@@ -921,7 +921,7 @@ namespace Card_Builder.Card_Data
     /// outlives both. With MaxSideSize set, the image is scaled to fit that side length, for
     /// example 200 for tooltips.
     /// </summary>
-    private static Image GetImageFromBytes(byte[] Data, int? MaxSideSize)
+    internal static Image GetImageFromBytes(byte[] Data, int? MaxSideSize)
     {
       using (MemoryStream ms = new MemoryStream(Data))
       {

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Card_Builder.Card_Data;
@@ -14,8 +15,28 @@ namespace Card_Builder.Utilities
 	/// </summary>
 	public class CardDataViewer : UserControl
 	{
-		private readonly DataGridView dgv = new DataGridView();
+		private readonly DataGridView dgv = new Grid();
 		private string loadedCardType;
+
+		/// <summary>
+		/// Mono's grid makes a right-clicked cell current, which selects its row alone, before it
+		/// raises CellMouseDown. .NET leaves the selection to the handler, and CardData keeps a
+		/// selection the click falls in, so that its menu acts on every selected card.
+		/// </summary>
+		private class Grid : DataGridView
+		{
+			protected override void OnMouseDown(MouseEventArgs e)
+			{
+				HitTestInfo hit = HitTest(e.X, e.Y);
+				if (e.Button != MouseButtons.Right || hit.Type != DataGridViewHitTestType.Cell)
+				{
+					base.OnMouseDown(e);
+					return;
+				}
+				Rectangle cell = GetCellDisplayRectangle(hit.ColumnIndex, hit.RowIndex, false);
+				OnCellMouseDown(new DataGridViewCellMouseEventArgs(hit.ColumnIndex, hit.RowIndex, e.X - cell.X, e.Y - cell.Y, e));
+			}
+		}
 
 		public CardDataViewer()
 		{
