@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Card_Builder.Card_Metadata;
+using Card_Builder.Card_Data;
 using Card_Builder.Printing_Press;
 using Card_Builder.Template_Builder;
 using Card_Builder.Set_Editor;
@@ -46,6 +47,7 @@ namespace Card_Builder {
 			AddWindow("Card Types", p => new CardTypes(p));
 			AddWindow("Template Builder", p => new TemplateBuilder(p));
 			AddWindow("Deck Editor", p => new DeckEditor(p));
+			AddWindow("Card Data", p => new CardData(p));
 			MainMenuStrip = menu;
 			Controls.Add(menu);
 
