@@ -343,13 +343,15 @@ namespace Card_Builder
                     if (ExportSingle)
                     {
                         // Save the image with the right resolution
-                        float a = currentCard.VerticalResolution, b = currentCard.HorizontalResolution;
-                        // The card's own PPI is set only for the saved PNG's resolution. The
-                        // original values are restored afterwards because the same bitmap is
-                        // reused for later cards.
-                        currentCard.SetResolution(t.CardPpi, t.CardPpi);
-                        currentCard.Save(Path.Combine(singleFolder.FullName, GetSingleImageFilename(cardIndex)), ImageFormat.Png);
-                        currentCard.SetResolution(b, a);
+                        // The card's own PPI is set only for the saved PNG's resolution, on a
+                        // copy, because the same bitmap is reused for later cards and its
+                        // resolution changes how they are drawn. (Under Mono a new bitmap
+                        // reports 0, which SetResolution refuses, so it cannot be restored.)
+                        using (Bitmap copy = (Bitmap)currentCard.Clone())
+                        {
+                            copy.SetResolution(t.CardPpi, t.CardPpi);
+                            copy.Save(Path.Combine(singleFolder.FullName, GetSingleImageFilename(cardIndex)), ImageFormat.Png);
+                        }
                     }
                 }
                 catch
@@ -447,6 +449,15 @@ namespace Card_Builder
                         }
                         catch
                         {
+                            // Mono 6.6 and later no longer hand a folder to the desktop here
+                            // (mono/mono#17204), so it goes to xdg-open, the Linux desktop's opener.
+                            try
+                            {
+                                System.Diagnostics.Process.Start("xdg-open", "\"" + dir + "\"");
+                            }
+                            catch
+                            {
+                            }
                         }
                     }
                 }

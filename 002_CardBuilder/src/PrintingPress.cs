@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using Card_Builder.Exports;
 using Card_Builder.Printing_Press;
 
 namespace Card_Builder {
@@ -36,6 +37,7 @@ namespace Card_Builder {
 			fileMenu.DropDownItems.Add(new ToolStripMenuItem("&Open...", null, (s, e) => OpenWithDialog(), Keys.Control | Keys.O));
 			fileMenu.DropDownItems.Add(new ToolStripMenuItem("&Save", null, (s, e) => Save(), Keys.Control | Keys.S));
 			fileMenu.DropDownItems.Add(new ToolStripMenuItem("Save &As...", null, (s, e) => SaveAs()));
+			fileMenu.DropDownItems.Add(new ToolStripMenuItem("&Export by Deck...", null, (s, e) => new ExportByDeck(this).ShowDialog(this)));
 			fileMenu.DropDownItems.Add(new ToolStripSeparator());
 			fileMenu.DropDownItems.Add(new ToolStripMenuItem("E&xit", null, (s, e) => Close()));
 			menu.Items.Add(fileMenu);

@@ -53,7 +53,7 @@ namespace Card_Builder.Exports
             this.btnCancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
             this.btnCancel.Location = new System.Drawing.Point(177, 263);
             this.btnCancel.Name = "btnCancel";
-            this.btnCancel.Size = new System.Drawing.Size(75, 23);
+            this.btnCancel.Size = new System.Drawing.Size(75, 28);
             this.btnCancel.TabIndex = 3;
             this.btnCancel.Text = "Cancel";
             this.btnCancel.UseVisualStyleBackColor = true;
@@ -65,7 +65,7 @@ namespace Card_Builder.Exports
             this.btnExport.Enabled = false;
             this.btnExport.Location = new System.Drawing.Point(96, 263);
             this.btnExport.Name = "btnExport";
-            this.btnExport.Size = new System.Drawing.Size(75, 23);
+            this.btnExport.Size = new System.Drawing.Size(75, 28);
             this.btnExport.TabIndex = 2;
             this.btnExport.Text = "Export";
             this.btnExport.UseVisualStyleBackColor = true;
@@ -184,7 +184,7 @@ namespace Card_Builder.Exports
             // 
             this.btnBrowse.Location = new System.Drawing.Point(224, 99);
             this.btnBrowse.Name = "btnBrowse";
-            this.btnBrowse.Size = new System.Drawing.Size(28, 23);
+            this.btnBrowse.Size = new System.Drawing.Size(28, 28);
             this.btnBrowse.TabIndex = 21;
             this.btnBrowse.Text = "...";
             this.ttHover.SetToolTip(this.btnBrowse, "Choose an export location");
