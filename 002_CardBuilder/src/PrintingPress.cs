@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Card_Builder.Card_Metadata;
 using Card_Builder.Card_Data;
+using Card_Builder.Exports;
 using Card_Builder.Printing_Press;
 using Card_Builder.Template_Builder;
 using Card_Builder.Set_Editor;
@@ -40,6 +41,7 @@ namespace Card_Builder {
 			fileMenu.DropDownItems.Add(new ToolStripMenuItem("&Open...", null, (s, e) => OpenWithDialog(), Keys.Control | Keys.O));
 			fileMenu.DropDownItems.Add(new ToolStripMenuItem("&Save", null, (s, e) => Save(), Keys.Control | Keys.S));
 			fileMenu.DropDownItems.Add(new ToolStripMenuItem("Save &As...", null, (s, e) => SaveAs()));
+			fileMenu.DropDownItems.Add(new ToolStripMenuItem("&Export by Deck...", null, (s, e) => new ExportByDeck(this).ShowDialog(this)));
 			fileMenu.DropDownItems.Add(new ToolStripSeparator());
 			fileMenu.DropDownItems.Add(new ToolStripMenuItem("E&xit", null, (s, e) => Close()));
 			menu.Items.Add(fileMenu);
