@@ -457,7 +457,11 @@ namespace Card_Builder {
                         break;
                 }
             }
-            Table.AcceptChanges();
+            // Row by row: DataTable.AcceptChanges resets every view of the table, and Mono's
+            // DataGridView does not survive that reset while it is committing the cell that
+            // started this update.
+            foreach (DataRow row in Table.Rows.Cast<DataRow>().Where(r => r.RowState != DataRowState.Unchanged).ToList())
+                row.AcceptChanges();
             return result;
         }
 

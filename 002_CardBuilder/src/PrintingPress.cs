@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using Card_Builder.Paired_Data;
 using Card_Builder.Printing_Press;
 
 namespace Card_Builder {
@@ -40,6 +41,7 @@ namespace Card_Builder {
 			fileMenu.DropDownItems.Add(new ToolStripMenuItem("E&xit", null, (s, e) => Close()));
 			menu.Items.Add(fileMenu);
 			menu.Items.Add(windowsMenu);
+			AddWindow("Paired Data", p => new PairedData(p));
 			MainMenuStrip = menu;
 			Controls.Add(menu);
 

@@ -44,7 +44,7 @@ namespace Card_Builder.Paired_Data {
 			this.lblDataCount = new System.Windows.Forms.Label();
 			this.btnRename = new System.Windows.Forms.Button();
 			this.btnAddTable = new System.Windows.Forms.Button();
-			this.dgvTableData = new System.Windows.Forms.DataGridView();
+			this.dgvTableData = new PairedDataGridView();
 			this.cbDataType = new System.Windows.Forms.ComboBox();
 			this.label1 = new System.Windows.Forms.Label();
 			this.msPDMenu = new System.Windows.Forms.MenuStrip();

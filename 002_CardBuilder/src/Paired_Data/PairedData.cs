@@ -738,6 +738,7 @@ namespace Card_Builder.Paired_Data {
 					}
 					dgvTableData.CurrentCell = cell;
 					dgvTableData.BeginEdit(false);
+					cell = (DataGridViewImageCell)dgvTableData.CurrentCell; // a new row's cell is another once its row is added (PairedDataGridView)
 					cell.Value = Image;
 					dgvTableData.CommitEdit(DataGridViewDataErrorContexts.Commit);
 					dgvTableData.EndEdit();
@@ -805,6 +806,7 @@ namespace Card_Builder.Paired_Data {
 					}
 					dgvTableData.CurrentCell = cell;
 					dgvTableData.BeginEdit(false);
+					cell = dgvTableData.CurrentCell; // a new row's cell is another once its row is added (PairedDataGridView)
 					if (ImageData is string) {
 						byte[] Image = HelperFunctions.GetFileBytes(Convert.ToString(ImageData), true);
 						if (Image != null) {
@@ -1134,7 +1136,7 @@ namespace Card_Builder.Paired_Data {
 		/// for an image created from it. The copy outlives both the stream and the decoded image. A
 		/// null MaxSideSize keeps the original size.
 		/// </summary>
-		private Image GetImageFromBytes(byte[] Data, int? MaxSideSize) {
+		internal static Image GetImageFromBytes(byte[] Data, int? MaxSideSize) {
 			using (MemoryStream ms = new MemoryStream(Data)) {
 				using (Image img = Image.FromStream(ms)) {
 					return new Bitmap(img, MaxSideSize.HasValue ? HelperFunctions.Resize(img.Size, MaxSideSize.Value, true) : img.Size);
