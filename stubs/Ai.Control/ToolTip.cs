@@ -53,8 +53,8 @@ namespace Ai.Control
 					e.Graphics.DrawImage(tip.Image, 4, 4 + textSize.Height, imageSize.Width, imageSize.Height);
 			};
 			Rectangle bounds = Control.RectangleToScreen(Control.ClientRectangle);
-			if (Location == ToolTipLocation.Top)
-				window.Location = new Point(bounds.Left, bounds.Top - window.Height);
+			if (Location == ToolTipLocation.Top) // below the control when there is no room above it
+				window.Location = new Point(bounds.Left, bounds.Top - window.Height >= Screen.FromControl(Control).WorkingArea.Top ? bounds.Top - window.Height : bounds.Bottom);
 			else if (Location == ToolTipLocation.BottomRight)
 				window.Location = new Point(bounds.Right, bounds.Bottom);
 			else

@@ -196,6 +196,29 @@ namespace Card_Builder.Tests
 			}
 		}
 
+		/// <summary>
+		/// Table Colors with image field Art and row Red, in an open window.
+		/// </summary>
+		static PairedData WithImageField(PrintingPress Press)
+		{
+			Create(Press, "Colors");
+			TestUtil.WhenOpen<Paired_Data.AddField>(d => { Find<ComboBox>(d, "cbType").SelectedItem = Contents.Image; Type(d, "Art"); });
+			string field;
+			PairedData.AddField(Press, Press, "Colors", out field);
+			Press.Game.ExecuteNonQuery("INSERT INTO [PPCustom_PT_Colors] ([Name]) VALUES ('Red')");
+			return Open(Press);
+		}
+
+		static DragEventArgs FileDrop(string File, Point At)
+		{
+			return new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { File }), 0, At.X, At.Y, DragDropEffects.Copy, DragDropEffects.Copy);
+		}
+
+		static void Raise(Control Control, string Event, EventArgs Args)
+		{
+			Control.GetType().GetMethod(Event, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Control, new object[] { Args });
+		}
+
 		[Fact]
 		public void AnUploadedImageIsStoredShownOnHoverExtractedIdenticalAndCleared()
 		{
@@ -205,27 +228,21 @@ namespace Card_Builder.Tests
 			{
 				bitmap.SetPixel(3, 4, Color.Red);
 				bitmap.Save(image, ImageFormat.Png);
-				Create(press, "Colors");
-				TestUtil.WhenOpen<Paired_Data.AddField>(d => { Find<ComboBox>(d, "cbType").SelectedItem = Contents.Image; Type(d, "Art"); });
-				string field;
-				PairedData.AddField(press, press, "Colors", out field);
-				press.Game.ExecuteNonQuery("INSERT INTO [PPCustom_PT_Colors] ([Name]) VALUES ('Red')");
-				var window = Open(press);
+				var window = WithImageField(press);
 				var grid = Get<DataGridView>(window, "dgvTableData");
 				int art = grid.Columns["Art"].Index;
 
 				// A click on the cell, then a file dropped on the upload dialog.
 				TestUtil.WhenOpen<UploadImage>(u => {
-					var drop = new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { image }), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy);
-					typeof(Control).GetMethod("OnDragDrop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Find<PictureBox>(u, "pbImage"), new object[] { drop });
+					Raise(Find<PictureBox>(u, "pbImage"), "OnDragDrop", FileDrop(image, Point.Empty));
 					((Button)u.AcceptButton).PerformClick();
 				});
 				var cell = grid.GetCellDisplayRectangle(art, 0, false);
-				foreach (var mouse in new[] { "OnMouseDown", "OnMouseUp" })
-					typeof(DataGridView).GetMethod(mouse, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { new MouseEventArgs(MouseButtons.Left, 1, cell.X + 5, cell.Y + 5, 0) });
+				Raise(grid, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, cell.X + 5, cell.Y + 5, 0));
+				Raise(grid, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, cell.X + 5, cell.Y + 5, 0));
 				Assert.Equal(new object[] { File.ReadAllBytes(image) }, Column(press, "Colors", "Art"));
 
-				typeof(DataGridView).GetMethod("OnCellMouseEnter", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { new DataGridViewCellEventArgs(art, 0) });
+				Raise(grid, "OnCellMouseEnter", new DataGridViewCellEventArgs(art, 0));
 				Assert.Equal(new Size(200, 133), Get<Ai.Control.ToolTip>(window, "ImageTooltip").GetToolTipImage(grid).Size);
 
 				TestUtil.WhenOpen(f => f.Text == "Extract Image Location", f => {
@@ -244,6 +261,23 @@ namespace Card_Builder.Tests
 			}
 			File.Delete(image);
 			File.Delete(extracted);
+		}
+
+		[Fact]
+		public void AFileDroppedOnAnImageCellIsStored()
+		{
+			string image = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".png");
+			using (var press = new PrintingPress(null))
+			using (var bitmap = new Bitmap(4, 4))
+			{
+				bitmap.Save(image, ImageFormat.Png);
+				var grid = Get<DataGridView>(WithImageField(press), "dgvTableData");
+				var cell = grid.GetCellDisplayRectangle(grid.Columns["Art"].Index, 0, false);
+				Raise(grid, "OnDragDrop", FileDrop(image, grid.PointToScreen(new Point(cell.X + 5, cell.Y + 5))));
+
+				Assert.Equal(new object[] { File.ReadAllBytes(image) }, Column(press, "Colors", "Art"));
+			}
+			File.Delete(image);
 		}
 	}
 }

@@ -98,6 +98,7 @@ namespace Card_Builder.Paired_Data {
 			this.Controls.Add(this.btnDuplicate);
 			this.Controls.Add(this.btnDelete);
 			this.Controls.Add(this.btnClose);
+			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.SizableToolWindow;
 			this.MinimizeBox = false;
 			this.MinimumSize = new System.Drawing.Size(300, 250);
 			this.Name = "ManageList";

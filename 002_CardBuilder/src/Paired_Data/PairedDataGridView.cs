@@ -22,12 +22,18 @@ namespace Card_Builder.Paired_Data {
 		}
 
 		/// <summary>
-		/// Mono raises CellClick for every mouse button, .NET for the left one only: a right click
-		/// opens the cell's menu, not what a click on the cell does.
+		/// Mono raises CellClick, and sorts on a header click, for every mouse button; .NET for the
+		/// left one only: a right click opens the cell's menu.
 		/// </summary>
 		protected override void OnCellClick(DataGridViewCellEventArgs e) {
 			if (!IsMono || PressedButton == MouseButtons.Left) {
 				base.OnCellClick(e);
+			}
+		}
+
+		protected override void OnColumnHeaderMouseClick(DataGridViewCellMouseEventArgs e) {
+			if (!IsMono || e.Button == MouseButtons.Left) {
+				base.OnColumnHeaderMouseClick(e);
 			}
 		}
 
@@ -54,14 +60,19 @@ namespace Card_Builder.Paired_Data {
 		}
 
 		/// <summary>
-		/// Mono's DataGridView shows no menu of a column or of its header; .NET shows the one the
-		/// right-clicked cell inherits.
+		/// Mono's DataGridView shows no menu of a column or of its header, where .NET shows the one
+		/// the right-clicked cell inherits. Nor does it raise CellMouseEnter for a header cell (and
+		/// fails to), which tells the menu's handlers the column; the column's first cell does.
 		/// </summary>
 		protected override void OnMouseUp(MouseEventArgs e) {
 			base.OnMouseUp(e);
 			HitTestInfo Hit = HitTest(e.X, e.Y);
 			if (IsMono && e.Button == MouseButtons.Right && Hit.ColumnIndex >= 0) {
 				ContextMenuStrip Menu = (Hit.RowIndex < 0) ? Columns[Hit.ColumnIndex].HeaderCell.ContextMenuStrip : Columns[Hit.ColumnIndex].ContextMenuStrip;
+				if (Hit.RowIndex < 0) {
+					OnCellMouseEnter(new DataGridViewCellEventArgs(Hit.ColumnIndex, 0));
+					OnCellMouseLeave(new DataGridViewCellEventArgs(Hit.ColumnIndex, 0));
+				}
 				if (Menu != null) {
 					Menu.Show(this, e.Location);
 				}
@@ -78,7 +89,8 @@ namespace Card_Builder.Paired_Data {
 				AllowUserToAddRows = false;
 				Table.Rows.Add(Row);
 				AllowUserToAddRows = true;
-				CurrentCell = this[Column, NewRowIndex - 1];
+				// A sorted grid may not show the added row last.
+				CurrentCell = Rows.Cast<DataGridViewRow>().First(r => r.DataBoundItem is DataRowView && ((DataRowView)r.DataBoundItem).Row == Row).Cells[Column];
 			}
 			return base.BeginEdit(selectAll);
 		}
