@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using Card_Builder.Card_Metadata;
 using Card_Builder.Card_Data;
 using Card_Builder.Exports;
+using Card_Builder.Paired_Data;
 using Card_Builder.Printing_Press;
 using Card_Builder.Template_Builder;
 using Card_Builder.Set_Editor;
@@ -50,6 +51,7 @@ namespace Card_Builder {
 			AddWindow("Template Builder", p => new TemplateBuilder(p));
 			AddWindow("Deck Editor", p => new DeckEditor(p));
 			AddWindow("Card Data", p => new CardData(p));
+			AddWindow("Paired Data", p => new PairedData(p));
 			MainMenuStrip = menu;
 			Controls.Add(menu);
 
