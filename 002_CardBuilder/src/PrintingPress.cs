@@ -48,10 +48,10 @@ namespace Card_Builder {
 			menu.Items.Add(fileMenu);
 			menu.Items.Add(windowsMenu);
 			AddWindow("Card Types", p => new CardTypes(p));
+			AddWindow("Paired Data", p => new PairedData(p));
+			AddWindow("Card Data", p => new CardData(p));
 			AddWindow("Template Builder", p => new TemplateBuilder(p));
 			AddWindow("Deck Editor", p => new DeckEditor(p));
-			AddWindow("Card Data", p => new CardData(p));
-			AddWindow("Paired Data", p => new PairedData(p));
 			MainMenuStrip = menu;
 			Controls.Add(menu);
 

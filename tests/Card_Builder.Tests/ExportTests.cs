@@ -61,7 +61,7 @@ namespace Card_Builder.Tests
 		{
 			string folder = Path.Combine(Path.GetTempPath(), "export-" + Guid.NewGuid());
 			if (Completes)
-				TestUtil.WhenOpen(f => !(f is PrintingPress || f is ExportByDeck || f is ExportProgress), f => { report = f.Text; f.Close(); });
+				TestUtil.WhenOpen(f => f.Text == "Completed", f => { report = f.Text; f.Close(); });
 			TestUtil.WhenOpen<ExportByDeck>(d => {
 				var deck = Find<ComboBox>(d, "cbDeck");
 				deck.SelectedIndex = deck.FindStringExact(Deck);

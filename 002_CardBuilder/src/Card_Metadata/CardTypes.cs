@@ -1,5 +1,4 @@
 using Card_Builder.Paired_Data;
-using Card_Builder.Save_Data;
 using Card_Builder.Utilities;
 using System;
 using System.Collections;

@@ -6,8 +6,6 @@ namespace Card_Builder.Paired_Data {
 	public class RenamePairedDataTable : AddPairedDataTable {
 		public RenamePairedDataTable(PrintingPress Press, string CurrentName)
 			: base(Press, CurrentName) {
-			Text = "Rename Table";
-			btnOK.Text = "Rename";
 		}
 	}
 }

@@ -1,6 +1,6 @@
-namespace Card_Builder.Card_Metadata
+namespace Card_Builder.Utilities
 {
-    partial class AddCardType
+    partial class NameDialog
     {
         private System.ComponentModel.IContainer components = null;
 
@@ -54,7 +54,6 @@ namespace Card_Builder.Card_Metadata
             this.txtName.Name = "txtName";
             this.txtName.Size = new System.Drawing.Size(315, 22);
             this.txtName.TabIndex = 0;
-            this.txtName.Text = "Card Type";
             // 
             // label1
             // 
@@ -66,7 +65,7 @@ namespace Card_Builder.Card_Metadata
             this.label1.TabIndex = 3;
             this.label1.Text = "Name:";
             // 
-            // AddCardType
+            // NameDialog
             // 
             this.AcceptButton = this.btnCreate;
             this.AutoScaleDimensions = new System.Drawing.SizeF(8F, 16F);
@@ -80,10 +79,8 @@ namespace Card_Builder.Card_Metadata
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedToolWindow;
             this.MaximizeBox = false;
             this.MinimizeBox = false;
-            this.Name = "AddCardType";
+            this.Name = "NameDialog";
             this.ShowInTaskbar = false;
-            this.Text = "Add Card Type";
-            this.Load += new System.EventHandler(this.AddCardType_Load);
             this.ResumeLayout(false);
             this.PerformLayout();
         }
