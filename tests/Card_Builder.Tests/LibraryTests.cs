@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
+using Card_Builder.Printing_Press;
 using Card_Builder.Utilities;
 using ErrorLog;
 using Xunit;
@@ -85,6 +86,26 @@ namespace Card_Builder.Tests
 				Assert.Null(ImageThumbnail.GetMainImage(game, 1));
 				Assert.Null(ImageThumbnail.GetThumbnail(game, 1));
 			}
+		}
+
+		[Fact]
+		public void RefresherRunsHandlersBeforeDependentsAndAResolutionOnce()
+		{
+			string log = "";
+			var root = new Refresher();
+			root.OnRefresh += (s, e) => log += "root ";
+			var child = root.AddDependent((s, e) => log += "child ");
+			child.AddDependent((s, e) => log += "grandchild ");
+			root.AddDependent((s, e) => log += "second ");
+			root.AddResolution(() => log += "resolved ");
+			root.Refresh(null, EventArgs.Empty);
+			root.Refresh(null, EventArgs.Empty);
+			Assert.Equal("root child grandchild second resolved root child grandchild second ", log);
+
+			log = "";
+			EventHandler asHandler = child;
+			asHandler(null, EventArgs.Empty);
+			Assert.Equal("child grandchild ", log);
 		}
 	}
 }
