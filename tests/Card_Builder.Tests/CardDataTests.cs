@@ -10,6 +10,7 @@ using Card_Builder.Card_Data;
 using Card_Builder.Template_Builder;
 using Card_Builder.Utilities;
 using Xunit;
+using static Card_Builder.Tests.TestUtil;
 
 namespace Card_Builder.Tests
 {
@@ -63,10 +64,6 @@ namespace Card_Builder.Tests
 			return Find<CardDataViewer>(Window, "cdvCardData");
 		}
 
-		static T Find<T>(Control Parent, string Name) where T : Control
-		{
-			return (T)Parent.Controls.Find(Name, true)[0];
-		}
 
 		static DataTable Cards(PrintingPress Press)
 		{

@@ -4,15 +4,12 @@ using System.Linq;
 using System.Windows.Forms;
 using Card_Builder.Card_Metadata;
 using Xunit;
+using static Card_Builder.Tests.TestUtil;
 
 namespace Card_Builder.Tests
 {
 	public class CardTypesTests
 	{
-		static T Find<T>(Control Parent, string Name) where T : Control
-		{
-			return (T)Parent.Controls.Find(Name, true).Single();
-		}
 
 		static IEnumerable<Control> All(Control Parent)
 		{

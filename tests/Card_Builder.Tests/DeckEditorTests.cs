@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using Card_Builder.Set_Editor;
 using Card_Builder.Utilities;
 using Xunit;
+using static Card_Builder.Tests.TestUtil;
 
 namespace Card_Builder.Tests
 {
@@ -24,10 +25,6 @@ namespace Card_Builder.Tests
 			return press;
 		}
 
-		static T Find<T>(Control Parent, string Name) where T : Control
-		{
-			return (T)Parent.Controls.Find(Name, true)[0];
-		}
 
 		/// <summary>
 		/// Adds a deck through the Add Deck dialog, typing each name in turn; every name but the

@@ -7,6 +7,7 @@ using Card_Builder.Exports;
 using Card_Builder.Set_Editor;
 using Card_Builder.Utilities;
 using Xunit;
+using static Card_Builder.Tests.TestUtil;
 
 namespace Card_Builder.Tests
 {
@@ -39,10 +40,6 @@ namespace Card_Builder.Tests
 			game = Game;
 		}
 
-		static T Find<T>(Form Form, string Name) where T : Control
-		{
-			return (T)Form.Controls.Find(Name, true)[0];
-		}
 
 		void OpenFromMenu()
 		{

@@ -9,6 +9,7 @@ using System.Windows.Forms;
 using Card_Builder.Paired_Data;
 using Card_Builder.Utilities;
 using Xunit;
+using static Card_Builder.Tests.TestUtil;
 
 namespace Card_Builder.Tests
 {
@@ -18,8 +19,6 @@ namespace Card_Builder.Tests
 		{
 			return (T)Owner.GetType().GetField(Name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Owner);
 		}
-
-		static T Find<T>(Control Parent, string Name) where T : Control { return (T)Parent.Controls.Find(Name, true)[0]; }
 
 		static Button ButtonOf(Control Parent, string Text)
 		{

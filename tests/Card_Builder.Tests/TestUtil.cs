@@ -10,6 +10,14 @@ namespace Card_Builder.Tests
 	/// </summary>
 	public static class TestUtil
 	{
+		/// <summary>
+		/// The control of this name anywhere inside Parent.
+		/// </summary>
+		public static T Find<T>(Control Parent, string Name) where T : Control
+		{
+			return (T)Parent.Controls.Find(Name, true).Single();
+		}
+
 		public static void WhenOpen<T>(Action<T> Act) where T : Form
 		{
 			WhenOpen(f => f is T, f => Act((T)f));
