@@ -1136,7 +1136,7 @@ namespace Card_Builder.Paired_Data {
 		/// for an image created from it. The copy outlives both the stream and the decoded image. A
 		/// null MaxSideSize keeps the original size.
 		/// </summary>
-		internal static Image GetImageFromBytes(byte[] Data, int? MaxSideSize) {
+		private Image GetImageFromBytes(byte[] Data, int? MaxSideSize) {
 			using (MemoryStream ms = new MemoryStream(Data)) {
 				using (Image img = Image.FromStream(ms)) {
 					return new Bitmap(img, MaxSideSize.HasValue ? HelperFunctions.Resize(img.Size, MaxSideSize.Value, true) : img.Size);

@@ -22,7 +22,7 @@ namespace Card_Builder.Paired_Data {
 				return;
 			}
 			try {
-				var Preview = PairedData.GetImageFromBytes(NewData, null);
+				var Preview = Card_Data.CardData.GetImageFromBytes(NewData, null);
 				if (pbImage.Image != null) {
 					pbImage.Image.Dispose();
 				}
