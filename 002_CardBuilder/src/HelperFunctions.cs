@@ -205,6 +205,16 @@ namespace Card_Builder {
 			pb.Value = value;
 		}
 
+		/// <summary>
+		/// Clears a list box's selection. Under Mono a data-bound list whose first selected item is
+		/// not item 0 moves its currency manager back to item 0 while clearing, and that selects
+		/// item 0 again; the second clear starts at item 0 and leaves nothing selected.
+		/// </summary>
+		public static void ClearSelection(this ListBox lb) {
+			lb.ClearSelected();
+			lb.ClearSelected();
+		}
+
 		public static string AddTableBrackets(this string Name) {
 			if(Name == null) {
 				return Name;

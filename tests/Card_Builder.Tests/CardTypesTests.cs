@@ -275,6 +275,28 @@ namespace Card_Builder.Tests
 		}
 
 		[Fact]
+		public void AfterARenameOnlyTheRenamedTypeIsSelectedAndShown()
+		{
+			using (var press = new PrintingPress(null))
+			{
+				foreach (string type in new[] { "Artifact", "Creature", "Spell" })
+					press.Game.ExecuteNonQuery("INSERT INTO [PPSys_CardTypeTables] ([Name]) VALUES (@Name); CREATE TABLE " + CardTypes.GetFullTableName(type) + " ('ID' INTEGER NOT NULL PRIMARY KEY AUTOINCREMENT)", new GameData.QueryParameter("Name", type));
+				press.Show();
+				var window = new CardTypes(press);
+				window.Show();
+				var list = Find<ListBox>(window, "lbCardTypes");
+				list.ClearSelected();
+				list.SelectedIndex = 2;
+				var name = Find<TextBox>(window, "txtCardTypeName");
+				name.Focus();
+				name.Text = "Sorcery";
+				list.Focus();
+				Assert.Equal(new[] { "Sorcery" }, list.SelectedItems.Cast<object>().Select(list.GetItemText));
+				Assert.Equal("Sorcery", Find<Label>(window, "lblCardTypeName").Text);
+			}
+		}
+
+		[Fact]
 		public void PickingADefaultTemplateInTheWindowStoresIt()
 		{
 			using (var press = new PrintingPress(null))

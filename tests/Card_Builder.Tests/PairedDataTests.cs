@@ -129,6 +129,24 @@ namespace Card_Builder.Tests
 		}
 
 		[Fact]
+		public void ATableAddedFromManageTablesLeavesTheShownTableShown()
+		{
+			using (var press = new PrintingPress(null))
+			{
+				Create(press, "Colors");
+				var window = Open(press);
+				TestUtil.WhenOpen<ManagePairedDataTable>(m => {
+					TestUtil.WhenOpen<AddPairedDataTable>(d => Type(d, "Animals"));
+					ButtonOf(m, "Add").PerformClick();
+					ButtonOf(m, "Close").PerformClick();
+				});
+				Get<ToolStripMenuItem>(window, "manageTablesToolStripMenuItem").PerformClick();
+				Assert.Equal(2, Get<ComboBox>(window, "cbDataType").Items.Count);
+				Assert.Equal("Colors", Get<ComboBox>(window, "cbDataType").SelectedValue);
+			}
+		}
+
+		[Fact]
 		public void DeletingATableRemovesItAndTheCardTypeAttributesLinkedToIt()
 		{
 			using (var press = new PrintingPress(null))

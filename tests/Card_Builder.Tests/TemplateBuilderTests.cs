@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
@@ -221,6 +222,24 @@ namespace Card_Builder.Tests
 			types.SelectedIndex = types.FindStringExact("Spell");
 			Assert.Equal("Spell - Big", Get<ListBox>(window, "lbTemplates").Text);
 			Assert.Equal(CardTypes.GetFullTableName("Spell", false), Fields(press, id).Single().SourceTable);
+			press.Dispose();
+		}
+
+		[Fact]
+		public void ChangingTheCardTypeOfOneOfThreeTemplatesChangesThatOneOnlyAndKeepsItSelected()
+		{
+			var window = Open(out PrintingPress press, out int cardType);
+			AddTemplate(window, press, "Hero Card");
+			AddTemplate(window, press, "Villain Frame");
+			int id = AddTemplate(window, press, "Hero Card_1");
+			press.Game.ExecuteNonQuery("INSERT INTO [PPSys_CardTypeTables] ([Name]) VALUES ('Spell')");
+			press.Game.ExecuteNonQuery("CREATE TABLE " + CardTypes.GetFullTableName("Spell") + " ('ID' INTEGER NOT NULL PRIMARY KEY AUTOINCREMENT, [Name] TEXT)");
+			window.RefreshData();
+			var types = Get<ComboBox>(window, "cbCardType");
+			types.SelectedIndex = types.FindStringExact("Spell");
+			Assert.Equal(new[] { id }, press.Game.ExecuteTable("SELECT [ID] FROM [PPSys_Templates] WHERE [CardTypeTable] <> " + cardType).Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r[0])));
+			var list = Get<ListBox>(window, "lbTemplates");
+			Assert.Equal(new[] { "Spell - Hero Card_1" }, list.SelectedItems.Cast<object>().Select(list.GetItemText));
 			press.Dispose();
 		}
 

@@ -1461,7 +1461,7 @@ namespace Card_Builder.Card_Metadata
         /// </summary>
         private void SelectCardType(string TypeName)
         {
-            lbCardTypes.ClearSelected();
+            lbCardTypes.ClearSelection();
             if (string.IsNullOrWhiteSpace(TypeName))
                 return;
             for (int j = 0; j < lbCardTypes.Items.Count; ++j)
@@ -1655,7 +1655,7 @@ namespace Card_Builder.Card_Metadata
                 if (!lbCardTypes.SelectedIndices.Contains(index))
                 {
                     if ((System.Windows.Forms.Control.ModifierKeys & (System.Windows.Forms.Keys.Shift | System.Windows.Forms.Keys.Control)) == 0)
-                        lbCardTypes.ClearSelected();
+                        lbCardTypes.ClearSelection();
                     lbCardTypes.SelectedIndex = index;
                 }
                 cmsCardType.Show(System.Windows.Forms.Cursor.Position);

@@ -1471,7 +1471,7 @@ namespace Card_Builder.Set_Editor
         /// </summary>
         private void SelectDeck(string Deck)
         {
-            lbDecks.ClearSelected();
+            lbDecks.ClearSelection();
             if (String.IsNullOrWhiteSpace(Deck))
             {
                 return;

@@ -232,6 +232,10 @@ namespace Card_Builder.Template_Builder
                 lbTemplates.DataSource = table;
             }
 
+            // Changing the data source, and restoring the selection after it, raise
+            // SelectedIndexChanged. The flag tells cbCardType_SelectedIndexChanged to ignore them,
+            // so rebinding never writes a card type change to the database.
+            dataBindingCardType = true;
             using (ControlPersist.Get(cbCardType))
             {
                 string query = string.Concat(new string[]
@@ -246,15 +250,11 @@ namespace Card_Builder.Template_Builder
                     HelperFunctions.AddTableBrackets(Card_Builder.Card_Metadata.CardTypes.KeyColumn)
                 });
                 DataTable contents = this.PrintingPress.Game.ExecuteTable(query);
-                // Changing the data source raises SelectedIndexChanged. The flag tells
-                // cbCardType_SelectedIndexChanged to ignore it, so rebinding never writes a card
-                // type change to the database.
-                dataBindingCardType = true;
                 cbCardType.DisplayMember = Card_Builder.Card_Metadata.CardTypes.KeyColumn;
                 cbCardType.ValueMember = Card_Builder.Card_Metadata.CardTypes.IDColumn;
                 cbCardType.DataSource = contents;
-                dataBindingCardType = false;
             }
+            dataBindingCardType = false;
 
             // Both lists are rebound above, so the preview is marked stale and redrawn with the
             // new data.
@@ -1365,7 +1365,7 @@ namespace Card_Builder.Template_Builder
         {
             // When no name matches, including a null name after a delete, the selection stays
             // cleared.
-            lbTemplates.ClearSelected();
+            lbTemplates.ClearSelection();
             for (int i = 0; i < lbTemplates.Items.Count; i++)
             {
                 if (Convert.ToString(((DataRowView)lbTemplates.Items[i])[KeyColumn]) == Template)

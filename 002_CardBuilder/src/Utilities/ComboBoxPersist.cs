@@ -26,10 +26,15 @@ namespace Card_Builder.Utilities
 
 		public override void Restore()
 		{
-			// Clamps the saved index into the current item range; with no items the index becomes
-			// -1, which clears the selection.
-			int idx = Math.Min(SelectedIndex, cb.Items.Count - 1);
-			idx = Math.Max(-1, idx);
+			// The saved value is selected again where it is now. When it is gone, the saved index is
+			// clamped into the current item range; with no items the index becomes -1, which clears
+			// the selection.
+			int idx = cb.Items.Cast<object>().Select(item => ValueOf(cb, item)).ToList().IndexOf(selectedValue);
+			if (idx < 0)
+			{
+				idx = Math.Min(SelectedIndex, cb.Items.Count - 1);
+				idx = Math.Max(-1, idx);
+			}
 			cb.SelectedIndex = idx;
 		}
 	}

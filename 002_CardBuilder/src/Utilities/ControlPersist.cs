@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Windows.Forms;
 
 namespace Card_Builder.Utilities
@@ -25,6 +26,15 @@ namespace Card_Builder.Utilities
 		}
 
 		public abstract void Restore();
+
+		/// <summary>
+		/// The item's value under the list's ValueMember, or the item itself when it has none.
+		/// </summary>
+		protected static object ValueOf(ListControl List, object Item)
+		{
+			PropertyDescriptor property = TypeDescriptor.GetProperties(Item).Find(List.ValueMember, true);
+			return property == null ? Item : property.GetValue(Item);
+		}
 
 		public void Dispose()
 		{
