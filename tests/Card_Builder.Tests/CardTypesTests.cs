@@ -275,6 +275,27 @@ namespace Card_Builder.Tests
 		}
 
 		[Fact]
+		public void DeletingAMiddleAttributeInTheWindowKeepsTheOthersInOrder()
+		{
+			using (var press = new PrintingPress(null))
+			{
+				int id = AddType(press, "Creature");
+				AddAttribute(press, id, "Power", "Text");
+				AddAttribute(press, id, "Cost", "Text");
+				press.Game.ExecuteNonQuery("UPDATE [PPSys_CardTypeTables] SET [Order] = '2,0,1'");
+				press.Show();
+				var window = new CardTypes(press);
+				window.Show();
+				var grid = Find<DataGridView>(window, "dgvAttributes");
+				grid.ClearSelection();
+				grid.Rows[0].Selected = true;
+				TestUtil.AnswerMessageBox("Yes");
+				Find<Button>(window, "btnAttributeDelete").PerformClick();
+				Assert.Equal("1,0", Scalar(press, "SELECT [Order] FROM [PPSys_CardTypeTables]"));
+			}
+		}
+
+		[Fact]
 		public void PickingADefaultTemplateInTheWindowStoresIt()
 		{
 			using (var press = new PrintingPress(null))

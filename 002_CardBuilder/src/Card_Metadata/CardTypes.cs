@@ -955,11 +955,9 @@ namespace Card_Builder.Card_Metadata
             HashSet<int> toSkip = (ColumnIndicesRemoved is HashSet<int>) ? (HashSet<int>)ColumnIndicesRemoved : (ColumnIndicesRemoved != null ? new HashSet<int>(ColumnIndicesRemoved) : new HashSet<int>());
             string orderString = Convert.ToString(PrintingPress.Game.ExecuteScalar("SELECT " + OrderColumn.AddTableBrackets() + " FROM " + MetaTableName.AddTableBrackets() + " WHERE " + IDColumn.AddTableBrackets() + " = @TableID", new GameData.QueryParameter("TableID", TableID)));
             DataTable attributes = PrintingPress.Game.ExecuteTable("PRAGMA table_info(" + FullTableName + ");");
-            // Removed entries are dropped. Positions at or above the new length are lowered by the
-            // number removed. For example, with ID and 3 columns left after removing index 1 from
-            // "0,2,1,3", newLen is 3 and the result is "0,1,2".
-            int oldLenOffset = toSkip.Count;
-            int newLen = attributes.Rows.Count - oldLenOffset;
+            // Removed entries are dropped. Each position is lowered by one for each removed entry
+            // with a lower position. For example, removing index 0 from "1,0,2,3,6,4,5" gives
+            // "0,1,2,5,3,4".
             List<int> newOrder = new List<int>();
             if (!string.IsNullOrWhiteSpace(orderString))
             {
@@ -969,8 +967,7 @@ namespace Card_Builder.Card_Metadata
                     int curInd = int.Parse(sortOrderIndexes[j]);
                     if (toSkip.Contains(j))
                         continue;
-                    if (curInd >= newLen)
-                        curInd -= oldLenOffset;
+                    curInd -= toSkip.Count(k => k < sortOrderIndexes.Length && int.Parse(sortOrderIndexes[k]) < curInd);
                     newOrder.Add(curInd);
                 }
             }
