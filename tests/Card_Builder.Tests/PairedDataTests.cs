@@ -195,6 +195,23 @@ namespace Card_Builder.Tests
 			}
 		}
 
+		[Fact]
+		public void TheRowCountFollowsARowDeletedInTheGrid()
+		{
+			using (var press = new PrintingPress(null))
+			{
+				Create(press, "Colors");
+				press.Game.ExecuteNonQuery("INSERT INTO [PPCustom_PT_Colors] ([Name]) VALUES ('Red'), ('Blue'), ('Green')");
+				var window = Open(press);
+				var grid = Get<DataGridView>(window, "dgvTableData");
+				grid.Rows[1].Selected = true;
+				Raise(grid, "OnKeyDown", new KeyEventArgs(Keys.Delete));
+
+				Assert.Equal(new object[] { "Red", "Green" }, Column(press, "Colors", "Name"));
+				Assert.Equal("(2 tuples)", Get<Label>(window, "lblDataCount").Text);
+			}
+		}
+
 		/// <summary>
 		/// Table Colors with image field Art and row Red, in an open window.
 		/// </summary>

@@ -243,7 +243,7 @@ namespace Card_Builder.Paired_Data {
 				lblDataCount.Text = "";
 				return;
 			}
-			((DataTable)dgvTableData.DataSource).RowChanging += RefreshDataCount;
+			((DataTable)dgvTableData.DataSource).RowChanged += RefreshDataCount;
 			RefreshDataCount(sender, e);
 		}
 
