@@ -242,6 +242,21 @@ namespace Card_Builder.Tests
 		}
 
 		[Fact]
+		public void ARefusedRenameGivesTheNameBoxBackTheTemplatesOwnName()
+		{
+			var window = Open(out PrintingPress press, out int cardType);
+			AddTemplate(window, press, "Big");
+			AddTemplate(window, press, "Small");
+			var name = Get<TextBox>(window, "txtTemplateName");
+			name.Focus();
+			name.Text = "Big";
+			TestUtil.AnswerMessageBox("OK");
+			Get<TextBox>(window, "txtCardPpi").Focus();
+			Assert.Equal("Small", name.Text);
+			press.Dispose();
+		}
+
+		[Fact]
 		public void RenamingACardTypeAttributeRenamesTheTemplateFieldsThatUseIt()
 		{
 			var window = Open(out PrintingPress press, out int cardType);

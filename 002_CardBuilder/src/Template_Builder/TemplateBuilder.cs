@@ -1390,7 +1390,8 @@ namespace Card_Builder.Template_Builder
                 return;
             }
 
-            if (txtTemplateName.Text == lbTemplates.Text)
+            string name = Convert.ToString((lbTemplates.SelectedItem as DataRowView)?[KeyColumn]);
+            if (txtTemplateName.Text == name)
             {
                 return;
             }
@@ -1399,7 +1400,7 @@ namespace Card_Builder.Template_Builder
             {
                 // When the rename is refused, the box goes back to the current name. Without this,
                 // the edited text would stay on screen while the stored name is unchanged.
-                txtTemplateName.Text = lbTemplates.Text;
+                txtTemplateName.Text = name;
             }
             renaming = false;
         }
