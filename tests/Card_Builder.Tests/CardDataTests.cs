@@ -78,6 +78,18 @@ namespace Card_Builder.Tests
 			TestUtil.WhenOpen(f => f.Text == Title, f => f.Controls.OfType<Button>().First(b => b.Text.Replace("&", "") == Button).PerformClick());
 		}
 
+		/// <summary>
+		/// Picks this file for Art with the card dialog's Browse... button.
+		/// </summary>
+		static void Browse(AddCard Dialog, string File)
+		{
+			TestUtil.WhenOpen(f => f.Text == "Select Image To Upload", f => {
+				f.Controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = File;
+				f.Controls.OfType<Button>().First(b => b.Text == "Open").PerformClick();
+			});
+			Find<Control>(Dialog, "Art").Controls.OfType<Button>().First(b => b.Text == "Browse...").PerformClick();
+		}
+
 		[Fact]
 		public void AddingACardThroughTheDialogStoresItsTextImageAndPairedRowID()
 		{
@@ -89,11 +101,7 @@ namespace Card_Builder.Tests
 				var window = OpenWindow(press);
 				TestUtil.WhenOpen<AddCard>(d => {
 					Find<TextBox>(d, "Name").Text = "Imp";
-					TestUtil.WhenOpen(f => f.Text == "Select Image To Upload", f => {
-						f.Controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = art;
-						f.Controls.OfType<Button>().First(b => b.Text == "Open").PerformClick();
-					});
-					Find<Control>(d, "Art").Controls.OfType<Button>().First(b => b.Text == "Browse...").PerformClick();
+					Browse(d, art);
 					var element = Find<ComboBox>(d, "Element");
 					element.SelectedIndex = element.FindStringExact("Frost");
 					Find<Button>(d, "btnOK").PerformClick();
@@ -108,6 +116,28 @@ namespace Card_Builder.Tests
 				Assert.Equal(card["ID"], Grid(window).SelectedRows.Cast<DataGridViewRow>().Single().Cells["ID"].Value);
 			}
 			File.Delete(art);
+		}
+
+		[Fact]
+		public void AFileThatIsNotAnImageIsRefusedInTheCardDialog()
+		{
+			string text = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".png");
+			File.WriteAllText(text, "not an image");
+			using (var press = NewGame())
+			{
+				var window = OpenWindow(press);
+				bool refused = false;
+				TestUtil.WhenOpen<AddCard>(d => {
+					TestUtil.WhenOpen(f => f.Text == "Upload Error", f => { refused = true; f.Controls.OfType<Button>().First().PerformClick(); });
+					Browse(d, text);
+					Find<Button>(d, "btnOK").PerformClick();
+				});
+				Find<Button>(window, "btnAdd").PerformClick();
+
+				Assert.True(refused);
+				Assert.Equal(DBNull.Value, Cards(press).Rows[3]["Art"]);
+			}
+			File.Delete(text);
 		}
 
 		[Fact]

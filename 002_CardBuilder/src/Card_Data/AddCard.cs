@@ -113,9 +113,9 @@ namespace Card_Builder.Card_Data
 			byte[] data = null;
 			Action<object> set = value =>
 			{
-				data = value as byte[];
 				Image old = pb.Image;
-				pb.Image = data == null ? null : CardData.GetImageFromBytes(data, pb.Width);
+				pb.Image = value is byte[] ? CardData.GetImageFromBytes((byte[])value, pb.Width) : null;
+				data = value as byte[];
 				if (old != null)
 					old.Dispose();
 			};
@@ -123,8 +123,15 @@ namespace Card_Builder.Card_Data
 			{
 				string file = HelperFunctions.GetImageFilenameFromUser(this);
 				byte[] bytes = file == null ? null : HelperFunctions.GetFileBytes(file, true);
-				if (bytes != null)
-					set(bytes);
+				try
+				{
+					if (bytes != null)
+						set(bytes);
+				}
+				catch (ArgumentException)
+				{
+					MessageBox.Show(this, "Cannot upload image; the file is not an image.", "Upload Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+				}
 			};
 			clear.Click += delegate { set(null); };
 			getters[Attribute] = () => data;
