@@ -179,6 +179,26 @@ namespace Card_Builder.Tests
 		}
 
 		[Fact]
+		public void TheColumnDialogStaysOpenAfterATakenName()
+		{
+			using (var press = new PrintingPress(null))
+			{
+				Create(press, "Colors");
+				var window = Open(press);
+				bool stayedOpen = false;
+				TestUtil.WhenOpen<Paired_Data.AddField>(d => {
+					TestUtil.AnswerMessageBox("OK");
+					Type(d, "name");
+					TestUtil.WhenOpen<Paired_Data.AddField>(still => { stayedOpen = true; ((Button)still.CancelButton).PerformClick(); });
+				});
+				Get<ToolStripMenuItem>(window, "addColumnToolStripMenuItem").PerformClick();
+
+				Assert.True(stayedOpen);
+				Assert.Equal(2, press.Game.ExecuteColumnData(PairedData.GetFullTableName("Colors")).Count());
+			}
+		}
+
+		[Fact]
 		public void ARowTypedIntoTheGridIsInTheGameAfterTheRowIsLeft()
 		{
 			using (var press = new PrintingPress(null))

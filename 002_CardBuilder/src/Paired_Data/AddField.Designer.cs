@@ -20,7 +20,6 @@ namespace Card_Builder.Paired_Data {
 			// 
 			// btnOK
 			// 
-			this.btnOK.DialogResult = System.Windows.Forms.DialogResult.OK;
 			this.btnOK.Location = new System.Drawing.Point(113, 123);
 			this.btnOK.Name = "btnOK";
 			this.btnOK.Size = new System.Drawing.Size(107, 28);

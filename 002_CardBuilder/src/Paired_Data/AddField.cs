@@ -52,9 +52,11 @@ namespace Card_Builder.Paired_Data {
 			// An edited column may keep its own name.
 			if (!HelperFunctions.CanCreateColumn(txtName.Text, Press.Game, FullTableName, txtName.Text != OriginalField, "column", out errorMessage)) {
 				MessageBox.Show(errorMessage, "Name Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
-				// btnOK carries DialogResult.OK. Resetting it keeps the dialog open after an error.
-				this.DialogResult = DialogResult.None;
+				// btnOK carries no DialogResult, as in NameDialog: under Mono that closes the dialog
+				// even when it is reset here, so only an accepted name sets OK.
+				return;
 			}
+			this.DialogResult = DialogResult.OK;
 		}
 	}
 }
