@@ -197,6 +197,26 @@ namespace Card_Builder.Tests
 		}
 
 		[Fact]
+		public void TheColumnDialogStaysOpenAfterATakenName()
+		{
+			using (var press = new PrintingPress(null))
+			{
+				Create(press, "Colors");
+				var window = Open(press);
+				bool stayedOpen = false;
+				TestUtil.WhenOpen<Paired_Data.AddField>(d => {
+					TestUtil.AnswerMessageBox("OK");
+					Type(d, "name");
+					TestUtil.WhenOpen<Paired_Data.AddField>(still => { stayedOpen = true; ((Button)still.CancelButton).PerformClick(); });
+				});
+				Get<ToolStripMenuItem>(window, "addColumnToolStripMenuItem").PerformClick();
+
+				Assert.True(stayedOpen);
+				Assert.Equal(2, press.Game.ExecuteColumnData(PairedData.GetFullTableName("Colors")).Count());
+			}
+		}
+
+		[Fact]
 		public void ARowTypedIntoTheGridIsInTheGameAfterTheRowIsLeft()
 		{
 			using (var press = new PrintingPress(null))
@@ -210,6 +230,23 @@ namespace Card_Builder.Tests
 				grid.CurrentCell = grid[name, grid.NewRowIndex];
 
 				Assert.Equal(new object[] { "Red" }, Column(press, "Colors", "Name"));
+			}
+		}
+
+		[Fact]
+		public void TheRowCountFollowsARowDeletedInTheGrid()
+		{
+			using (var press = new PrintingPress(null))
+			{
+				Create(press, "Colors");
+				press.Game.ExecuteNonQuery("INSERT INTO [PPCustom_PT_Colors] ([Name]) VALUES ('Red'), ('Blue'), ('Green')");
+				var window = Open(press);
+				var grid = Get<DataGridView>(window, "dgvTableData");
+				grid.Rows[1].Selected = true;
+				Raise(grid, "OnKeyDown", new KeyEventArgs(Keys.Delete));
+
+				Assert.Equal(new object[] { "Red", "Green" }, Column(press, "Colors", "Name"));
+				Assert.Equal("(2 tuples)", Get<Label>(window, "lblDataCount").Text);
 			}
 		}
 
