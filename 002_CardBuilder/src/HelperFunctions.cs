@@ -205,6 +205,15 @@ namespace Card_Builder {
 			pb.Value = value;
 		}
 
+		/// <summary>
+		/// Mono's grid keeps its first displayed column index (which counts hidden columns) when
+		/// its columns are removed, and its painting then reads columns below that index. Its
+		/// public FirstDisplayedScrollingColumnIndex does not reach that index, so it is reset here.
+		/// </summary>
+		public static void ScrollToFirstColumn(this DataGridView Grid) {
+			typeof(DataGridView).GetField("first_col_index", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)?.SetValue(Grid, 0);
+		}
+
 		public static string AddTableBrackets(this string Name) {
 			if(Name == null) {
 				return Name;

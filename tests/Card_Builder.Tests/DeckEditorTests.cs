@@ -214,6 +214,33 @@ namespace Card_Builder.Tests
 		}
 
 		[Fact]
+		public void DuplicatingAddingAndDeletingADeckShowTheSelectedDeckInAPaintedGrid()
+		{
+			using (var press = NewGame())
+			using (var errors = new PaintErrors())
+			{
+				AddDeck(press, "Starter");
+				DeckEditor.AddCardsToDeck(press, "Starter", 1, 1, 2, new[] { 1, 3 });
+				var window = OpenWindow(press);
+				// Refreshing the shown deck brings its current cell back, past the hidden columns.
+				window.RefreshData();
+				Action<string, string, int> click = (button, deck, rows) => {
+					Find<Button>(window, button).PerformClick();
+					errors.Paint(window);
+					Assert.Empty(errors);
+					Assert.Equal(deck, string.Join(",", Find<ListBox>(window, "lbDecks").SelectedItems.Cast<System.Data.DataRowView>().Select(r => r["Name"])));
+					Assert.Equal(deck, Find<Label>(window, "lblDeckName").Text);
+					Assert.Equal(rows, Find<DataGridView>(window, "dgvDeckView").Rows.Count);
+				};
+				click("btnDeckDuplicate", "Starter_1", 2);
+				TypeNames(new Queue<string>(new[] { "Side" }));
+				click("ntmDeckAdd", "Side", 0);
+				TestUtil.AnswerMessageBox("Yes");
+				click("btnDeckDelete", "", 0);
+			}
+		}
+
+		[Fact]
 		public void DeletingADeckRemovesItsTable()
 		{
 			using (var press = NewGame())

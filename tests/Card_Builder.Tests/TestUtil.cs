@@ -47,6 +47,35 @@ namespace Card_Builder.Tests
 				f => Buttons(f).First(b => b.Text.Replace("&", "") == ButtonText).PerformClick());
 		}
 
+		/// <summary>
+		/// Collects the exceptions thrown in message handlers such as painting, which would
+		/// otherwise close the program, until disposed.
+		/// </summary>
+		public sealed class PaintErrors : System.Collections.Generic.List<Exception>, IDisposable
+		{
+			readonly System.Threading.ThreadExceptionEventHandler onError;
+
+			public PaintErrors()
+			{
+				onError = (s, e) => Add(e.Exception);
+				Application.ThreadException += onError;
+			}
+
+			/// <summary>
+			/// Paints the window and its controls as the screen does.
+			/// </summary>
+			public void Paint(Control Window)
+			{
+				Window.Refresh();
+				Application.DoEvents();
+			}
+
+			public void Dispose()
+			{
+				Application.ThreadException -= onError;
+			}
+		}
+
 		static System.Collections.Generic.IEnumerable<Button> Buttons(Control Parent)
 		{
 			foreach (Control c in Parent.Controls) {

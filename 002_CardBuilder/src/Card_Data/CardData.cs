@@ -913,6 +913,7 @@ namespace Card_Builder.Card_Data
       GridView.RowTemplate.Height = 22;
       GridView.Columns.Clear();
       GridView.DataSource = null;
+      GridView.ScrollToFirstColumn();
       GridView.CellFormatting -= CardDataGridView_CellFormatting;
     }
 

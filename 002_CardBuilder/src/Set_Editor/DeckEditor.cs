@@ -529,6 +529,7 @@ namespace Card_Builder.Set_Editor
                     using (ControlPersist.Get(dgvDeckView, 2))
                     {
                         dgvDeckView.DataSource = null;
+                        dgvDeckView.ScrollToFirstColumn();
                     }
                 }
             }
