@@ -166,6 +166,27 @@ namespace Card_Builder.Tests
 		}
 
 		[Fact]
+		public void SwitchingFromAScrolledCardTypeToASmallerOnePaintsItsGrid()
+		{
+			using (var press = NewGame())
+			using (var errors = new PaintErrors())
+			{
+				press.Game.ExecuteNonQuery("INSERT INTO [PPSys_CardTypeTables] ([Name]) VALUES ('Aaa');"
+					+ "CREATE TABLE [PPCustom_CTT_Aaa] ('ID' INTEGER NOT NULL PRIMARY KEY AUTOINCREMENT, [Name] TEXT);");
+				var window = OpenWindow(press);
+				var cardType = Find<ComboBox>(window, "cbCardType");
+				var grid = Grid(window).Controls.OfType<DataGridView>().Single();
+				cardType.SelectedIndex = 1;
+				// Moving to the last column of Monster scrolls the grid to it.
+				grid.CurrentCell = grid.Rows[0].Cells[grid.Columns.Count - 1];
+				cardType.SelectedIndex = 0;
+				errors.Paint(window);
+				Assert.Empty(errors);
+				Assert.Equal(new[] { "ID", "Name" }, grid.Columns.Cast<DataGridViewColumn>().Select(c => c.Name));
+			}
+		}
+
+		[Fact]
 		public void TheGridShowsThePairedValuesOfACard()
 		{
 			using (var press = NewGame())

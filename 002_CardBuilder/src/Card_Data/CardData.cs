@@ -874,6 +874,7 @@ namespace Card_Builder.Card_Data
       GridView.Tag = dgvTag;
       GridView.Columns.Clear();
       GridView.DataSource = null;
+      GridView.ScrollToFirstColumn();
       bool HasImageColumns = false;
       foreach (ColumnData cd in cols)
       {
