@@ -241,6 +241,29 @@ namespace Card_Builder.Tests
 		}
 
 		[Fact]
+		public void AfterARenameOnlyTheRenamedDeckIsSelectedWithItsCards()
+		{
+			using (var press = NewGame())
+			{
+				AddDeck(press, "Extra");
+				AddDeck(press, "Starter");
+				DeckEditor.AddCardsToDeck(press, "Starter", 1, 1, 2, new[] { 1, 3 });
+				press.Show();
+				var window = new DeckEditor(press);
+				window.Show();
+				var decks = Find<ListBox>(window, "lbDecks");
+				decks.ClearSelected();
+				decks.SelectedIndex = 1;
+				var name = Find<TextBox>(window, "txtDeckName");
+				name.Focus();
+				name.Text = "Main";
+				decks.Focus();
+				Assert.Equal(new[] { "Main" }, decks.SelectedItems.Cast<object>().Select(decks.GetItemText));
+				Assert.Equal(2, Find<DataGridView>(window, "dgvDeckView").Rows.Count);
+			}
+		}
+
+		[Fact]
 		public void DeletingADeckRemovesItsTable()
 		{
 			using (var press = NewGame())
