@@ -268,11 +268,6 @@ namespace Card_Builder.Tests
 			return new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { File }), 0, At.X, At.Y, DragDropEffects.Copy, DragDropEffects.Copy);
 		}
 
-		static void Raise(Control Control, string Event, EventArgs Args)
-		{
-			Control.GetType().GetMethod(Event, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Control, new object[] { Args });
-		}
-
 		[Fact]
 		public void AnUploadedImageIsStoredShownOnHoverExtractedIdenticalAndCleared()
 		{

@@ -209,6 +209,20 @@ namespace Card_Builder.Tests
 		}
 
 		[Fact]
+		public void AMouseDownBelowTheFieldsLeavesNoFieldSelected()
+		{
+			var window = Open(out PrintingPress press, out int cardType);
+			AddTemplate(window, press, "Big");
+			PlaceField(window, "btnFieldAdd", "Name", 0, 0, 100, 100);
+			PlaceField(window, "btnFieldAdd", "Kind", 0, 0, 100, 100);
+			var fields = Get<ListBox>(window, "lbxFields");
+			fields.SelectedIndex = 1;
+			TestUtil.Raise(fields, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 5, fields.ClientSize.Height - 2, 0));
+			Assert.Equal(-1, fields.SelectedIndex);
+			press.Dispose();
+		}
+
+		[Fact]
 		public void ChangingTheCardTypeMovesTheTemplateAndItsFieldsToIt()
 		{
 			var window = Open(out PrintingPress press, out int cardType);

@@ -48,6 +48,14 @@ namespace Card_Builder.Tests
 		}
 
 		/// <summary>
+		/// Raises a control's event as its own input handling does, through its protected On method.
+		/// </summary>
+		public static void Raise(Control Control, string Event, EventArgs Args)
+		{
+			Control.GetType().GetMethod(Event, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(Control, new object[] { Args });
+		}
+
+		/// <summary>
 		/// Collects the exceptions thrown in message handlers such as painting, which would
 		/// otherwise close the program, until disposed.
 		/// </summary>

@@ -1610,7 +1610,7 @@ namespace Card_Builder.Template_Builder
             {
                 return;
             }
-            lbxFields.ClearSelected();
+            lbxFields.ClearSelection();
         }
 
         /// <summary>
@@ -1625,7 +1625,7 @@ namespace Card_Builder.Template_Builder
             int index = lbxFields.IndexFromPoint(e.Location);
             if (index < 0 || index >= lbxFields.Items.Count)
             {
-                lbxFields.ClearSelected();
+                lbxFields.ClearSelection();
             }
         }
 
