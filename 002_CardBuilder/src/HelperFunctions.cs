@@ -218,10 +218,14 @@ namespace Card_Builder {
 		/// <summary>
 		/// Mono's grid keeps its first displayed column index (which counts hidden columns) when
 		/// its columns are removed, and its painting then reads columns below that index. Its
-		/// public FirstDisplayedScrollingColumnIndex does not reach that index, so it is reset here.
+		/// public FirstDisplayedScrollingColumnIndex does not reach that index, so it is reset here,
+		/// together with the scroll bar and offset that the grid's next scroll starts from.
 		/// </summary>
 		public static void ScrollToFirstColumn(this DataGridView Grid) {
 			typeof(DataGridView).GetField("first_col_index", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)?.SetValue(Grid, 0);
+			foreach (HScrollBar bar in Grid.Controls.OfType<HScrollBar>())
+				bar.Value = 0;
+			Grid.HorizontalScrollingOffset = 0;
 		}
 
 		public static string AddTableBrackets(this string Name) {

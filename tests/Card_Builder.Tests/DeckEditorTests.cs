@@ -241,6 +241,20 @@ namespace Card_Builder.Tests
 		}
 
 		[Fact]
+		public void AfterACardIsAddedTheNarrowCardListStillShowsItsNameColumn()
+		{
+			using (var press = NewGame())
+			{
+				press.Game.ExecuteNonQuery("ALTER TABLE [PPCustom_CTT_Monster] ADD COLUMN [Title] TEXT; ALTER TABLE [PPCustom_CTT_Monster] ADD COLUMN [Art] TEXT;");
+				AddDeck(press, "Starter");
+				var window = OpenWindow(press, 1);
+				var grid = Find<CardDataViewer>(window, "cdvCardData").Controls.OfType<DataGridView>().Single();
+				Find<Button>(window, "btnAddToDeck").PerformClick();
+				Assert.NotEqual(0, grid.GetCellDisplayRectangle(grid.Columns["Name"].Index, 0, false).Width);
+			}
+		}
+
+		[Fact]
 		public void AfterARenameOnlyTheRenamedDeckIsSelectedWithItsCards()
 		{
 			using (var press = NewGame())
