@@ -78,7 +78,7 @@ namespace ErrorLog
             Writer.WriteLine(Tabs + "Help Link: " + e.HelpLink);
             Writer.WriteLine(Tabs + "Data:");
             foreach (var key in e.Data.Keys)
-                Writer.WriteLine(Tabs + "\t" + key.ToString() + " : " + e.Data[key].ToString());
+                Writer.WriteLine(Tabs + "\t" + key.ToString() + " : " + e.Data[key]);
             Writer.WriteLine();
             Writer.WriteLine(Tabs + "Stack Trace:");
             var StackTrace = e.StackTrace ?? "";
