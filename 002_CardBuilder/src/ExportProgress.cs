@@ -260,7 +260,8 @@ namespace Card_Builder
                     {
                         MessageBox.Show("Cannot create image; the images might be too large to be contructed.", 
                             "Image Creation Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                        return;
+                        e.Cancel = true;
+                        break;
                     }
                     currentCardG = Graphics.FromImage(currentCard);
                 }
@@ -375,11 +376,11 @@ namespace Card_Builder
 
 
             // Save the remaining paper
-            if (ExportPaper && !e.Cancel)
+            if (ExportPaper)
             {
                 // The last, partly filled sheet is saved only if a card was placed on it after the
-                // previous save.
-                if (!(currentPosition == Rectangle.Empty))
+                // previous save, and only when the export was not cancelled.
+                if (!e.Cancel && !(currentPosition == Rectangle.Empty))
                 {
                     using (var crop = paper.Clone(fill, paper.PixelFormat))
                         crop.Save(Path.Combine(paperFolder.FullName, GetPaperImageFilename(currentSheet)), ImageFormat.Png);
@@ -428,8 +429,10 @@ namespace Card_Builder
         private void bwExportTask_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             // Cancelled reflects the e.Cancel set in Export, either from the Cancel button or
-            // after a save error.
-            if (e.Cancelled)
+            // after a save error. An exception thrown by Export is reported and ends it the same way.
+            if (e.Error != null)
+                MessageBox.Show(this, "The export failed: " + e.Error.Message, "Export Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            if (e.Cancelled || e.Error != null)
             {
                 DialogResult = DialogResult.Cancel;
                 Close();

@@ -126,9 +126,10 @@ namespace Card_Builder {
             }
 
             protected virtual void Dispose(bool Disposing) {
-                // Clears the checked-out slot first, so later calls go back to opening a
-                // short-lived connection each.
-                gameData.checkedOutConnection = null;
+                // Clears the checked-out slot first, if it still holds this connection, so later
+                // calls go back to opening a short-lived connection each.
+                if (gameData.checkedOutConnection == this)
+                    gameData.checkedOutConnection = null;
                 connection.Dispose();
             }
         }
@@ -536,9 +537,9 @@ namespace Card_Builder {
                 cmd.CommandText = builder.ToString();
                 var whereParam = cmd.CreateParameter();
                 whereParam.ParameterName = "KeyCol";
-                // Uses the current key value, so a row whose key was edited in the grid is matched
-                // by its new key.
-                whereParam.Value = Row[TableSchema.PrimaryKeyColumn.DisplayName];
+                // Uses the key value the row was loaded with, so a row whose key was edited in the
+                // grid still updates its own stored row.
+                whereParam.Value = Row[TableSchema.PrimaryKeyColumn.DisplayName, DataRowVersion.Original];
                 cmd.Parameters.Add(whereParam);
 
                 return cmd.ExecuteNonQuery();

@@ -117,9 +117,9 @@ namespace Card_Builder {
 		/// </summary>
 		public static byte[] OleStripper(byte[] OleData) {
 			byte[] ResizeBufferBmpGif;
-			// UTF7 decoding is used so byte offsets can be matched against the signature strings
-			// below; the index found is then used as a byte offset into OleData.
-			string ReadPassString = Encoding.UTF7.GetString(OleData);
+			// Latin-1 decoding turns each byte into one character, so the index of a signature
+			// string below is also its byte offset into OleData.
+			string ReadPassString = Encoding.GetEncoding(28591).GetString(OleData);
 			string ReadPassSubString = ReadPassString.Substring(0, Math.Min(1000, ReadPassString.Length));
 			int HeaderSize = -1;
 
@@ -551,20 +551,21 @@ namespace Card_Builder {
 		}
 
 		public static string GetImageFilenameFromUser(Control Control) {
-			OpenFileDialog Dialog = new OpenFileDialog();
-			StringBuilder sb = new StringBuilder();
-			foreach(string ext in ValidImageExtensions) {
-				sb.Append("*" + ext + ";");
+			using(OpenFileDialog Dialog = new OpenFileDialog()) {
+				StringBuilder sb = new StringBuilder();
+				foreach(string ext in ValidImageExtensions) {
+					sb.Append("*" + ext + ";");
+				}
+				Dialog.CheckFileExists = true;
+				Dialog.CheckPathExists = true;
+				Dialog.Filter = "Image Files |" + sb.ToString();
+				Dialog.Multiselect = false;
+				Dialog.Title = "Select Image To Upload";
+				if(Dialog.ShowDialog(Control) == System.Windows.Forms.DialogResult.OK) {
+					return Dialog.FileName;
+				}
+				return null;
 			}
-			Dialog.CheckFileExists = true;
-			Dialog.CheckPathExists = true;
-			Dialog.Filter = "Image Files |" + sb.ToString();
-			Dialog.Multiselect = false;
-			Dialog.Title = "Select Image To Upload";
-			if(Dialog.ShowDialog(Control) == System.Windows.Forms.DialogResult.OK) {
-				return Dialog.FileName;
-			}
-			return null;
 		}
 		public static byte[] GetImageDataBytes(Image Image) {
 			using(MemoryStream ms = new MemoryStream()) {

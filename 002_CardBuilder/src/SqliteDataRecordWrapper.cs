@@ -33,11 +33,12 @@ namespace Card_Builder {
 		}
 
 		/// <summary>
-		/// Disposes the reader it was given, so the wrapper owns it. This also runs from the
-		/// finalizer.
+		/// Disposes the reader it was given, so the wrapper owns it. Only an explicit Dispose does
+		/// so; the finalizer leaves the managed reader alone.
 		/// </summary>
 		protected virtual void Dispose(bool Disposing) {
-			record.Dispose();
+			if (Disposing)
+				record.Dispose();
 		}
 
 		#endregion

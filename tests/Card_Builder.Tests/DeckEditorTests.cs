@@ -129,6 +129,20 @@ namespace Card_Builder.Tests
 		}
 
 		[Fact]
+		public void AnAttributeNameWithAnApostropheIsShownInTheDeckView()
+		{
+			using (var press = NewGame())
+			{
+				press.Game.ExecuteNonQuery("ALTER TABLE [PPCustom_CTT_Monster] ADD [Owner's Pet] TEXT");
+				AddDeck(press, "Main");
+				var window = OpenWindow(press, 2);
+				Find<Button>(window, "btnAddToDeck").PerformClick();
+				var view = Find<DataGridView>(window, "dgvDeckView");
+				Assert.Contains("Owner's Pet: (none)", Convert.ToString(view.Rows[0].Cells[DeckEditor.FullViewFullCardDataColumn].Value));
+			}
+		}
+
+		[Fact]
 		public void DuplicatingAndRemovingCopiesChangeTheCountAndRemovingAllDropsTheEntry()
 		{
 			using (var press = NewGame())

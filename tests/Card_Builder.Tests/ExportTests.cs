@@ -54,9 +54,9 @@ namespace Card_Builder.Tests
 		/// Opens File > Export by Deck..., picks the deck and a new folder, ticks single images or
 		/// paper, types the paper size and presses Export; closes the report of a finished export.
 		/// </summary>
-		string Export(string Deck, bool Single, string Width = "8.5", string Height = "11", bool Completes = true)
+		string Export(string Deck, bool Single, string Width = "8.5", string Height = "11", bool Completes = true, string Folder = null)
 		{
-			string folder = Path.Combine(Path.GetTempPath(), "export-" + Guid.NewGuid());
+			string folder = Folder ?? Path.Combine(Path.GetTempPath(), "export-" + Guid.NewGuid());
 			if (Completes)
 				TestUtil.WhenOpen(f => f.Text == "Completed", f => { report = f.Text; f.Close(); });
 			TestUtil.WhenOpen<ExportByDeck>(d => {
@@ -169,6 +169,17 @@ namespace Card_Builder.Tests
 			Assert.False(notANumber);
 			Assert.True(number);
 			Assert.Equal(0.1f.ToString(), raised);
+		}
+
+		[Fact]
+		public void AFolderThatCannotBeMadeIsReportedAsAFailureAndTheDialogStaysOpen()
+		{
+			string file = Path.GetTempFileName(), shown = null;
+			TestUtil.WhenOpen(f => f.Text == "Export Error" || f.Text == "Completed", f => { shown = f.Text; f.Close(); });
+			Export("Starter", true, Completes: false, Folder: Path.Combine(file, "out"));
+			Assert.Equal("Export Error", shown);
+			Assert.True(stillOpen);
+			File.Delete(file);
 		}
 
 		[Fact]

@@ -48,6 +48,22 @@ namespace Card_Builder.Tests
 		}
 
 		[Fact]
+		public void ARowWhoseKeyWasEditedUpdatesItsOwnStoredRow()
+		{
+			using (var game = WithTable())
+			{
+				game.ExecuteNonQuery("INSERT INTO [T] ([Name]) VALUES ('b')");
+				DataTable table;
+				ColumnCollection columns;
+				game.ExecuteDisplayTable("T", out table, out columns);
+				table.Rows[0]["ID"] = 2;
+				table.Rows[0]["Name"] = "x";
+				game.UpdateTable(columns, table, true);
+				Assert.Equal("1,x,123;2,b,", Rows(game));
+			}
+		}
+
+		[Fact]
 		public void AnImageCellLeftNullKeepsTheStoredImageAndAnEmptyOneClearsIt()
 		{
 			using (var game = WithTable())

@@ -79,6 +79,16 @@ namespace Card_Builder.Tests
 		}
 
 		[Fact]
+		public void OleStripperCutsAtTheImageSignatureAfterAPlusSign()
+		{
+			byte[] png;
+			using (var image = new Bitmap(3, 3))
+				png = HelperFunctions.GetImageDataBytes(image);
+			byte[] wrapped = new byte[] { (byte)'O', (byte)'+', (byte)'A', (byte)'B', (byte)'-', 0 };
+			Assert.Equal(png, HelperFunctions.OleStripper(System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Concat(wrapped, png))));
+		}
+
+		[Fact]
 		public void ImageThumbnailIsNullForAnUnknownID()
 		{
 			using (var game = new GameData())

@@ -217,6 +217,31 @@ namespace Card_Builder.Tests
 		}
 
 		[Fact]
+		public void AGameSavedShowingATableDeletedSinceOpensWithTheWindow()
+		{
+			string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + GameData.DefaultFileExtension);
+			using (var press = new PrintingPress(null))
+			{
+				Create(press, "Colors");
+				Create(press, "Sizes");
+				Get<ComboBox>(Open(press), "cbDataType").SelectedIndex = 1;
+				press.SaveGame(file);
+			}
+			using (var data = new GameData())
+			{
+				data.LoadFromFile(file);
+				data.ExecuteNonQuery("DELETE FROM [PPSys_KeyValueTables] WHERE [Name] = 'Sizes'; DROP TABLE [PPCustom_PT_Sizes]");
+				data.SaveToFile(file);
+			}
+			using (var press = new PrintingPress(file))
+			{
+				press.Show();
+				Assert.Single(press.MdiChildren.OfType<PairedData>());
+			}
+			File.Delete(file);
+		}
+
+		[Fact]
 		public void ARowTypedIntoTheGridIsInTheGameAfterTheRowIsLeft()
 		{
 			using (var press = new PrintingPress(null))

@@ -263,8 +263,10 @@ namespace Card_Builder.Card_Data
       // The saved index is applied only after the root refresh has bound the card type list.
       // Setting it earlier would target an empty combo box.
       RootRefresher.AddResolution(() =>
-        cbCardType.SelectedIndex = SelectedCardType
-      );
+      {
+        if (SelectedCardType < cbCardType.Items.Count)
+          cbCardType.SelectedIndex = SelectedCardType;
+      });
     }
 
     #endregion
@@ -910,6 +912,9 @@ namespace Card_Builder.Card_Data
     public static void ClearCardViewTable(DataGridView GridView)
     {
       GridView.AutoGenerateColumns = false;
+      // The tag's tooltip and its image are released before the tag is dropped.
+      ClearTooltip(GridView);
+      (GridView.Tag as CardDataGridViewTag)?.Tooltip?.Dispose();
       GridView.Tag = null;
       GridView.RowTemplate.Height = 22;
       GridView.Columns.Clear();
@@ -1046,7 +1051,7 @@ namespace Card_Builder.Card_Data
           Preset template = Tag.GetTemplate();
           if (template != null)
           {
-            Image img;
+            Image img = null;
             try
             {
               // A non-image cell with a template previews the whole card at tooltip size. Any
@@ -1057,6 +1062,7 @@ namespace Card_Builder.Card_Data
             }
             catch
             {
+              img?.Dispose();
               ClearTooltip(dgv);
               return;
             }

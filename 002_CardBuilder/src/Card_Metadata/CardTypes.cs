@@ -496,6 +496,7 @@ namespace Card_Builder.Card_Metadata
                             if (!relationships.ContainsKey(fieldName))
                                 relationships.Add(fieldName, relationship);
                         }
+                        paReader.Dispose();
                     }
 
                     List<AttributeData> attributes = new List<AttributeData>();
@@ -625,7 +626,7 @@ namespace Card_Builder.Card_Metadata
             int selIndex = Reader.ReadInt32();
             // The index is applied through AddResolution because the list is empty until the
             // refresh binds its data.
-            RootRefresher.AddResolution(() => { lbCardTypes.ClearSelected(); lbCardTypes.SelectedIndex = selIndex; });
+            RootRefresher.AddResolution(() => { lbCardTypes.ClearSelected(); if (selIndex < lbCardTypes.Items.Count) lbCardTypes.SelectedIndex = selIndex; });
         }
 
         #region Types

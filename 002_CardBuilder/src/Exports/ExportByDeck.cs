@@ -207,6 +207,7 @@ namespace Card_Builder.Exports
                 txtBrowse.Text = browse.SelectedPath;
                 ValidateExportButton();
             }
+            browse.Dispose();
         }
 
         private float FindMaxPpi(string UserFriendlyDeckName)
@@ -265,14 +266,16 @@ namespace Card_Builder.Exports
                 SingleFilename = Path.Combine(txtBrowse.Text, "Single Cards"),
                 PaperFilename = Path.Combine(txtBrowse.Text, "Paper Cards"),
             };
-            ExportProgress progress = new ExportProgress(Press, param, chkSingle.Checked, chkPaper.Checked)
+            using (ExportProgress progress = new ExportProgress(Press, param, chkSingle.Checked, chkPaper.Checked)
             {
                 StartPosition = FormStartPosition.CenterParent
-            };
-            // The dialog closes only when the export reports OK; otherwise it stays open for
-            // another try.
-            if (progress.ShowDialog() == DialogResult.OK)
-                Close();
+            })
+            {
+                // The dialog closes only when the export reports OK; otherwise it stays open for
+                // another try.
+                if (progress.ShowDialog() == DialogResult.OK)
+                    Close();
+            }
         }
 
         public class DeckExplorer : IReadData, IGetData, IDisposable

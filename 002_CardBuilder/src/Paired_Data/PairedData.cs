@@ -189,10 +189,12 @@ namespace Card_Builder.Paired_Data {
 			int Index = Reader.ReadInt32();
 
 			// The index is applied only after the root refresh has filled the combo box. Setting
-			// it earlier would refer to an empty list.
+			// it earlier would refer to an empty list. An index past the tables left in the game
+			// is not applied.
 			RootRefresher.AddResolution(
 				delegate {
-					cbDataType.SelectedIndex = Index;
+					if (Index < cbDataType.Items.Count)
+						cbDataType.SelectedIndex = Index;
 				}
 			);
 		}
@@ -1079,6 +1081,8 @@ namespace Card_Builder.Paired_Data {
 						MessageBox.Show("Cannot save image file. Please try again.", "Save Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
 					}
 				}
+				Ofd.Dispose();
+				ImageFromCell.Dispose();
 			}
 		}
 

@@ -207,7 +207,7 @@ namespace Card_Builder.Set_Editor
                         }
 
                         sb.Append(" || '");
-                        sb.Append(column.DisplayName);
+                        sb.Append(column.DisplayName.Replace("'", "''"));
                         sb.Append("' || ': ' || ");
                         sb.Append(" COALESCE(");
                         sb.Append(add(tableAlias));
@@ -228,7 +228,7 @@ namespace Card_Builder.Set_Editor
                 if (firstcD != null)
                 {
                     sb.Append("'");
-                    sb.Append(firstcD.DisplayName);
+                    sb.Append(firstcD.DisplayName.Replace("'", "''"));
                     sb.Append("' || ': ' || ");
                     sb.Append(" COALESCE(");
                     sb.Append(add(tableAlias));
@@ -441,7 +441,7 @@ namespace Card_Builder.Set_Editor
             base.OnReadState(Reader);
             int selIndex = Reader.ReadInt32();
             // Applied once the refresh has bound the deck list.
-            RootRefresher.AddResolution(() => { lbDecks.ClearSelected(); lbDecks.SelectedIndex = selIndex; });
+            RootRefresher.AddResolution(() => { lbDecks.ClearSelected(); if (selIndex < lbDecks.Items.Count) lbDecks.SelectedIndex = selIndex; });
         }
 
         /// <summary>

@@ -446,7 +446,8 @@ namespace Card_Builder.Template_Builder
             // before then would point into an empty list.
             RootRefresher.AddResolution(() => {
                 lbTemplates.ClearSelected();
-                lbTemplates.SelectedIndex = index; });
+                if (index < lbTemplates.Items.Count)
+                    lbTemplates.SelectedIndex = index; });
         }
 
         /// <summary>
