@@ -119,6 +119,10 @@ namespace Card_Builder.Tests
 			{
 				AddDeck(press, "Main");
 				var window = OpenWindow(press, 2);
+				// The card list, the add buttons and the deck view stand side by side in that order.
+				Func<Control, int> left = c => c.PointToScreen(System.Drawing.Point.Empty).X;
+				Assert.True(left(Find<CardDataViewer>(window, "cdvCardData")) < left(Find<Button>(window, "btnAddToDeck")));
+				Assert.True(left(Find<Button>(window, "btnAddToDeck")) < left(Find<DataGridView>(window, "dgvDeckView")));
 				Find<Button>(window, "btnAddToDeck").PerformClick();
 				Find<Button>(window, "btnAddToDeck").PerformClick();
 				ClickWithNumber(window, "btnAddMultipleToDeck", "3");
