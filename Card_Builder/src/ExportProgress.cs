@@ -363,7 +363,7 @@ namespace Card_Builder
                 }
 
                 // Report progress
-                int progress = HelperFunctions.Round(((float)(cardIndex + 1) / (float)cardCount) * 100);
+                int progress = HelperFunctions.Round(((float)(cardIndex + 1) / cardCount) * 100);
                 string status = $"Wrote file ({cardIndex + 1} of {cardCount})...";
                 cardsDrawn++;
                 // A failure to report progress is ignored so that it does not stop the export.

@@ -138,7 +138,7 @@ namespace Card_Builder {
         /// Stores the new connection as the checked-out one. Dispose it when done, or all later
         /// calls keep using it.
         /// </summary>
-        public Connection CreateConnection() { return checkedOutConnection = new Connection(this, createConnection()); }
+        public Connection CreateConnection() { return checkedOutConnection = new Connection(this, OpenSqliteConnection()); }
 
         #endregion
 
@@ -180,7 +180,7 @@ namespace Card_Builder {
         public object ExecuteScalar(string QueryText, params QueryParameter[] Parameters) {
             try {
                 if (checkedOutConnection == null) {
-                    using (SQLiteConnection connection = createConnection()) {
+                    using (SQLiteConnection connection = OpenSqliteConnection()) {
                         using (SQLiteCommand command = new SQLiteCommand(QueryText, connection)) {
                             AddParams(command, Parameters);
                             return command.ExecuteScalar();
@@ -200,7 +200,7 @@ namespace Card_Builder {
             string QueryText = "SELECT * FROM " + HelperFunctions.AddTableBrackets(TableName);
             try {
                 if (checkedOutConnection == null)
-                    using (var connection = createConnection()) {
+                    using (var connection = OpenSqliteConnection()) {
                         using (SQLiteCommand command = new SQLiteCommand(QueryText, connection)) {
                             // SchemaOnly returns column metadata without reading any rows, so a
                             // large or image-heavy table costs nothing to inspect.
@@ -211,7 +211,7 @@ namespace Card_Builder {
                     }
                 else {
                     SQLiteConnection connection = checkedOutConnection.connection;
-                    using (SQLiteCommand command = new SQLiteCommand(QueryText, checkedOutConnection.connection)) {
+                    using (SQLiteCommand command = new SQLiteCommand(QueryText, connection)) {
                         using (var reader = command.ExecuteReader(CommandBehavior.SchemaOnly)) {
                             return reader.GetSchemaTable();
                         }
@@ -233,8 +233,7 @@ namespace Card_Builder {
                 string name = Convert.ToString(r["name"]);
                 string sqlType = Convert.ToString(r["type"]);
                 Type type = HelperFunctions.TypeFromSqlType(sqlType);
-                object defaultObj = null;
-                defaultObj = r["dflt_value"];
+                object defaultObj = r["dflt_value"];
                 // For string columns the default has already been converted to a string here. The
                 // DBNull check below therefore only turns defaults of other types into null.
                 if (type == typeof(string))
@@ -252,7 +251,7 @@ namespace Card_Builder {
         public int ExecuteNonQuery(string QueryText, params QueryParameter[] Parameters) {
             try {
                 if (checkedOutConnection == null) {
-                    using (SQLiteConnection connection = createConnection()) {
+                    using (SQLiteConnection connection = OpenSqliteConnection()) {
                         using (SQLiteCommand command = new SQLiteCommand(QueryText, connection)) {
                             AddParams(command, Parameters);
                             var result = command.ExecuteNonQuery();
@@ -303,12 +302,10 @@ namespace Card_Builder {
             // Column data is read first because the generated SELECT depends on which columns hold
             // images.
             ColumnCollection cols = ExecuteColumnData(HelperFunctions.AddTableBrackets(FullTableName));
-            Action<DataTable> onSchemaSet = (t) => { };
             List<QueryParameter> paramList = Params != null ? new List<QueryParameter>(Params) : new List<QueryParameter>();
             // A caller-supplied SelectString replaces the generated display query. In that case
             // image columns are loaded as stored.
-            var dt = ExecuteTable(SelectString ?? GetDisplayViewString(HelperFunctions.AddTableBrackets(FullTableName), cols, paramList), onSchemaSet, paramList.ToArray());
-            Table = dt;
+            Table = ExecuteTable(SelectString ?? GetDisplayViewString(HelperFunctions.AddTableBrackets(FullTableName), cols, paramList), t => { }, paramList.ToArray());
             Columns = cols;
         }
 
@@ -347,7 +344,7 @@ namespace Card_Builder {
         public DataTable ExecuteTable(string QueryText, Action<DataTable> OnSchemaSet = null, params QueryParameter[] Parameters) {
             try {
                 if (checkedOutConnection == null) {
-                    using (SQLiteConnection connection = createConnection()) {
+                    using (SQLiteConnection connection = OpenSqliteConnection()) {
                         using (SQLiteCommand command = new SQLiteCommand(QueryText, connection)) {
                             AddParams(command, Parameters);
                             using (var adapt = new SQLiteDataAdapter(command)) {
@@ -389,7 +386,7 @@ namespace Card_Builder {
         public DataSet ExecuteSet(string QueryText, params QueryParameter[] Parameters) {
             try {
                 if (checkedOutConnection == null) {
-                    using (SQLiteConnection connection = createConnection()) {
+                    using (SQLiteConnection connection = OpenSqliteConnection()) {
                         using (SQLiteCommand command = new SQLiteCommand(QueryText, connection)) {
                             AddParams(command, Parameters);
                             using (var adapt = new SQLiteDataAdapter(command)) {
@@ -469,7 +466,7 @@ namespace Card_Builder {
         public int UpdateTable(ColumnCollection TableSchema, DataTable Table, bool SelectivelyUpdateImages) {
             try {
                 if (checkedOutConnection == null) {
-                    using (SQLiteConnection connection = createConnection()) {
+                    using (SQLiteConnection connection = OpenSqliteConnection()) {
                         var result = UpdateData(connection, Table, TableSchema, SelectivelyUpdateImages);
                         if (OnNonQuery != null)
                             OnNonQuery(this, EventArgs.Empty);
@@ -582,8 +579,7 @@ namespace Card_Builder {
                     // last_insert_rowid is tracked per connection, so it must run on the same
                     // connection as the insert to return this row's key.
                     getCmd.CommandText = "SELECT last_insert_rowid();";
-                    var newIntValue = getCmd.ExecuteScalar();
-                    Row[TableSchema.PrimaryKeyColumn.DisplayName] = newIntValue;
+                    Row[TableSchema.PrimaryKeyColumn.DisplayName] = getCmd.ExecuteScalar();
                 }
                 return rValue;
             }
@@ -659,7 +655,7 @@ namespace Card_Builder {
 
         #region Private Methods
 
-        private SQLiteConnection createConnection() {
+        private SQLiteConnection OpenSqliteConnection() {
             try {
                 SQLiteConnection Connection = new SQLiteConnection(ConnectionString);
                 Connection.Open();

@@ -473,12 +473,12 @@ namespace Card_Builder {
 			}
 
 			// Resize the images if neccessary
-			float Ratio = Math.Min(((float)MaxSideSize.Width) / (float)Original.Width, ((float)MaxSideSize.Height) / (float)Original.Height);
+			float Ratio = Math.Min((float)MaxSideSize.Width / Original.Width, (float)MaxSideSize.Height / Original.Height);
 			if(!IgnoreMax) {
 				// never scale up, only down; when we have a large max side it could otherwise scale up a lot
 				Ratio = Math.Min(Ratio, 1f);
 			}
-			return new Size(Round(Ratio * (float)Original.Width), Round(Ratio * (float)Original.Height));
+			return new Size(Round(Ratio * Original.Width), Round(Ratio * Original.Height));
 		}
 
 		public static string GetNewTableName(string DesiredNewTableName, GameData Data, string MetaTableName, string MetaNameColumn) {
@@ -504,8 +504,7 @@ namespace Card_Builder {
 			DataTable DT = Data.ExecuteTableSchema(TableName);
 			HashSet<string> UsedNames = new HashSet<string>();
 			foreach(DataRow DRow in DT.Rows) {
-				string ColumnName = Convert.ToString(DRow["ColumnName"]);
-				UsedNames.Add(ColumnName);
+				UsedNames.Add(Convert.ToString(DRow["ColumnName"]));
 			}
 
 			return GetDuplicateName(DesiredNewColumnName, UsedNames);
@@ -517,13 +516,13 @@ namespace Card_Builder {
 		/// </summary>
 		public static string GetDuplicateName(string Current, IEnumerable<string> UsedNames) {
 			// find all the existing names, so we can use one that isn't already being used
-			HashSet<string> Exising = UsedNames as HashSet<string>;
-			if(Exising == null) {
+			HashSet<string> Existing = UsedNames as HashSet<string>;
+			if(Existing == null) {
 				if(UsedNames != null) {
-					Exising = new HashSet<string>(UsedNames);
+					Existing = new HashSet<string>(UsedNames);
 				}
 				else {
-					Exising = new HashSet<string>();
+					Existing = new HashSet<string>();
 				}
 			}
 
@@ -545,7 +544,7 @@ namespace Card_Builder {
 						Result += "_1";
 					}
 				}
-			} while(Exising.Contains(Result));
+			} while(Existing.Contains(Result));
 
 			return Result;
 		}
@@ -626,7 +625,7 @@ namespace Card_Builder {
 		/// Splitting with RemoveEmptyEntries collapses runs of separators and trims them at both
 		/// ends. Example: "a,,b," with "," and replacement ";" gives "a;b".
 		/// </summary>
-		public static string RemoveContinguousDuplicates(this string source, string Replacement, params string[] Separators) {
+		public static string RemoveContiguousDuplicates(this string source, string Replacement, params string[] Separators) {
 			var split = source.Split(Separators, StringSplitOptions.RemoveEmptyEntries);
 			var builder = new StringBuilder();
 			foreach(string value in split) {

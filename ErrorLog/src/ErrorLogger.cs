@@ -64,9 +64,7 @@ namespace ErrorLog
                         }
                     }
             }
-            #pragma warning disable 0168
             catch { }
-            #pragma warning restore 0168
         }
 
         private static void WriteException(StreamWriter Writer, string Tabs, Exception e)

@@ -389,19 +389,19 @@ namespace Card_Builder.Set_Editor
             RootRefresher.OnRefresh += MainRefresher;
 
             Refresher deckRefresher = RootRefresher.AddDependent(lbDecks_Refresher);
-            lbDecks.SelectedIndexChanged += (EventHandler)deckRefresher;
+            lbDecks.SelectedIndexChanged += deckRefresher;
 
             Refresher cardTypeRefresher = deckRefresher.AddDependent(cbCardType_Refresher);
-            cbCardType.SelectedIndexChanged += (EventHandler)cardTypeRefresher;
+            cbCardType.SelectedIndexChanged += cardTypeRefresher;
 
             Refresher deckViewRefresher = deckRefresher.AddDependent(dgvDeckView_Refresher);
-            dgvDeckView.SelectionChanged += (EventHandler)deckViewRefresher;
+            dgvDeckView.SelectionChanged += deckViewRefresher;
 
             Refresher cardViewRefresher = cardTypeRefresher.AddDependent(dgvCardView_Refresher);
-            cdvCardData.SelectionChanged += (EventHandler)cardViewRefresher;
+            cdvCardData.SelectionChanged += cardViewRefresher;
 
             Refresher templateRefresher = cardTypeRefresher.AddDependent(cbTemplate_Refresher);
-            cbTemplate.SelectedIndexChanged += (EventHandler)templateRefresher;
+            cbTemplate.SelectedIndexChanged += templateRefresher;
 
             tfDeckFilter.SetColumnGenerator(ColumnGenerator);
         }
@@ -507,7 +507,7 @@ namespace Card_Builder.Set_Editor
                         string tooltip = Convert.ToString(row.Cells[FullViewFullCardDataColumn].FormattedValue);
                         tooltip = tooltip.Replace("<br/>", Environment.NewLine).Replace("<BR/>", Environment.NewLine).Replace("<bR/>", Environment.NewLine).Replace("<Br/>", Environment.NewLine);
                         tooltip = HelperFunctions.StripXmlTags(tooltip);
-                        tooltip = HelperFunctions.RemoveContinguousDuplicates(tooltip, Environment.NewLine, new string[] { "\n", "\r", Environment.NewLine });
+                        tooltip = HelperFunctions.RemoveContiguousDuplicates(tooltip, Environment.NewLine, new string[] { "\n", "\r", Environment.NewLine });
                         row.Cells[FullViewShortCardDataColumn].ToolTipText = tooltip;
                     }
 

@@ -128,7 +128,7 @@ namespace Card_Builder.Template_Builder
 
             RootRefresher.OnRefresh += MainRefresher;
             Refresher ListRefresh = RootRefresher.AddDependent(lbTemplate_Refresher);
-            lbTemplates.SelectedIndexChanged += (EventHandler)ListRefresh;
+            lbTemplates.SelectedIndexChanged += ListRefresh;
 
             RootRefresher.AddDependent(lbxField_Refresher);
             this.lbxFields.SelectedIndexChanged += lbxField_Refresher;
