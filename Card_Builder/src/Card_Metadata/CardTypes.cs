@@ -141,8 +141,7 @@ namespace Card_Builder.Card_Metadata
 
         public static DataTable GetFullCardView(GameData Data, string UserFriendlyTableName, bool DisplayView, out ColumnCollection Columns)
         {
-            string query = GetFullCardViewQuery(Data, UserFriendlyTableName, DisplayView, out Columns);
-            return Data.ExecuteTable(query);
+            return Data.ExecuteTable(GetFullCardViewQuery(Data, UserFriendlyTableName, DisplayView, out Columns));
         }
 
         /// <summary>
@@ -166,9 +165,7 @@ namespace Card_Builder.Card_Metadata
             string pairedDataTable = PairedData.MetaTableName.AddTableBrackets();
             string pairedDataIdCol = pairedDataTable + "." + PairedData.IDColumn.AddTableBrackets();
             string pairedDataKeyCol = pairedDataTable + "." + PairedData.KeyColumn.AddTableBrackets();
-            DataTable relationships = ((Func<DataTable>)(() =>
-            {
-                return Data.ExecuteTable(
+            DataTable relationships = Data.ExecuteTable(
                     "SELECT " + relationshipCTField + ", " + pairedDataKeyCol +
                     " FROM " + relationshipTableName +
                     " INNER JOIN " + pairedDataTable +
@@ -176,7 +173,6 @@ namespace Card_Builder.Card_Metadata
                     " WHERE " + relationshipCTTable + " = @CardTypeTable",
                     null,
                     new GameData.QueryParameter("CardTypeTable", cardTypeTableId));
-            }))();
             Dictionary<string, string> ctFToPD = new Dictionary<string, string>();
             Dictionary<string, PairedDataViewData> ctFToPDViewData = new Dictionary<string, PairedDataViewData>();
             int aliasNumber = 0;
@@ -226,8 +222,7 @@ namespace Card_Builder.Card_Metadata
                 {
                     // int.Parse throws on a non-numeric entry. An empty entry never reaches here,
                     // because RemoveEmptyEntries drops it.
-                    int sortOrder = int.Parse(sortOrderIndexes[j]);
-                    columns[j].SortOrder = sortOrder;
+                    columns[j].SortOrder = int.Parse(sortOrderIndexes[j]);
                 }
             }
             //Add ID here
@@ -405,11 +400,11 @@ namespace Card_Builder.Card_Metadata
             RootRefresher.OnRefresh += MainRefresher;
 
             var typeRefresher = RootRefresher.AddDependent(lbCardType_Refresher);
-            lbCardTypes.SelectedIndexChanged += (EventHandler)typeRefresher;
+            lbCardTypes.SelectedIndexChanged += typeRefresher;
             var attributeRefresher = typeRefresher.AddDependent(dgvAttributes_Refresher);
-            dgvAttributes.SelectionChanged += (EventHandler)attributeRefresher;
+            dgvAttributes.SelectionChanged += attributeRefresher;
             var templateRefresher = typeRefresher.AddDependent(cbDefaultTemplate_Refresher);
-            cbDefaultTemplate.SelectedIndexChanged += (EventHandler)templateRefresher;
+            cbDefaultTemplate.SelectedIndexChanged += templateRefresher;
         }
 
         #region Subwindow
@@ -858,16 +853,15 @@ namespace Card_Builder.Card_Metadata
                 return false;
 
             List<AttributeData> attributesToMove = new List<AttributeData>();
-            foreach (Object row in dgvAttributes.SelectedRows)
+            foreach (DataGridViewRow row in dgvAttributes.SelectedRows)
             {
-                AttributeData attribute = ((DataGridViewRow)row).DataBoundItem as AttributeData;
+                AttributeData attribute = row.DataBoundItem as AttributeData;
                 if (attribute != null)
                     attributesToMove.Add(attribute);
             }
-            // This holds the selected attributes in both directions. A selected item never swaps
-            // with another selected item, so contiguous blocks stay together and a block at the
-            // edge stays put.
-            HashSet<AttributeData> selectedAttributesMovingUp = new HashSet<AttributeData>(attributesToMove);
+            // A selected item never swaps with another selected item, so contiguous blocks stay
+            // together and a block at the edge stays put.
+            HashSet<AttributeData> selectedAttributes = new HashSet<AttributeData>(attributesToMove);
 
             attributesToMove.Sort(AttributeData.SortOrderSortingFunction);
             // When moving down, the lowest item is moved first, so it frees the slot the next
@@ -882,7 +876,7 @@ namespace Card_Builder.Card_Metadata
                 if (up && index <= 0 || !up && index >= attributes.Count - 1)
                     continue;
                 int indToSwap = index + (up ? -1 : 1);
-                if (selectedAttributesMovingUp.Contains(attributes[indToSwap]))
+                if (selectedAttributes.Contains(attributes[indToSwap]))
                     continue;
                 attributes.RemoveAt(index);
                 attributes.Insert(indToSwap, attribute);
@@ -973,9 +967,9 @@ namespace Card_Builder.Card_Metadata
                 }
             }
             int attributeInd = 0;
-            foreach (Object row in attributes.Rows)
+            foreach (DataRow row in attributes.Rows)
             {
-                if (Convert.ToString((row as DataRow)["name"]) == IDColumn)
+                if (Convert.ToString(row["name"]) == IDColumn)
                     continue;
                 // New columns with no entry are appended with positions equal to their index. For
                 // example, adding one column to "2,0,1" gives "2,0,1,3".
@@ -1037,7 +1031,7 @@ namespace Card_Builder.Card_Metadata
         private void AddAttribute()
         {
             string createdAttribute;
-            if (AddAttribute(PrintingPress, this, Convert.ToString(lbCardTypes.Text), Convert.ToInt32(lbCardTypes.SelectedValue), out createdAttribute))
+            if (AddAttribute(PrintingPress, this, lbCardTypes.Text, Convert.ToInt32(lbCardTypes.SelectedValue), out createdAttribute))
             {
                 RefreshData(()=> {
                     // The new attribute is shown last because RefreshColumnOrder gives it the
@@ -1094,15 +1088,15 @@ namespace Card_Builder.Card_Metadata
             Dictionary<string, string> dict = new Dictionary<string, string>();
             foreach (DataRow row in relationshipTable.Rows)
             {
-                string cardTypeName = Convert.ToString(row[CardTypePairedDataRelationshipCTFieldColumn]);
+                string fieldName = Convert.ToString(row[CardTypePairedDataRelationshipCTFieldColumn]);
                 string paName = Convert.ToString(row["PairedDataName"]);
                 if (GetFullNames)
                 {
                     paName = PairedData.GetFullTableName(paName);
                 }
-                if (!dict.ContainsKey(cardTypeName))
-                    dict.Add(cardTypeName, paName);
-                dict[cardTypeName] = paName;
+                if (!dict.ContainsKey(fieldName))
+                    dict.Add(fieldName, paName);
+                dict[fieldName] = paName;
             }
             return dict;
         }
@@ -1194,7 +1188,7 @@ namespace Card_Builder.Card_Metadata
                         tableNew += name.AddTableBrackets();
                     }
                 }
-                const string TableName = "PPSys_columnrenametable";
+                const string TempTableName = "PPSys_columnrenametable";
                 //Table renaming is necessary for data that involves field names in other tables, such as paired data/templates
                 StringBuilder query = new StringBuilder();
                 query.Append("BEGIN; ");
@@ -1208,7 +1202,7 @@ namespace Card_Builder.Card_Metadata
                 query.Append("ALTER TABLE ");
                 query.Append(tableName);
                 query.Append(" RENAME TO ");
-                query.Append(TableName.AddTableBrackets());
+                query.Append(TempTableName.AddTableBrackets());
                 query.Append(";");
                 query.Append("CREATE TABLE ");
                 query.Append(tableName);
@@ -1220,9 +1214,9 @@ namespace Card_Builder.Card_Metadata
                 query.Append(" SELECT ");
                 query.Append(tableSelect);
                 query.Append(" FROM ");
-                query.Append(TableName.AddTableBrackets());
+                query.Append(TempTableName.AddTableBrackets());
                 query.Append("; DROP TABLE ");
-                query.Append(TableName.AddTableBrackets());
+                query.Append(TempTableName.AddTableBrackets());
                 query.Append(";");
                 Contents realisedType;
                 if (!AddAttributeDialog.IsPrimitiveType(editAttribute.NewType, out realisedType))
@@ -1251,7 +1245,7 @@ namespace Card_Builder.Card_Metadata
                 return;
             int selectedIndex = dgvAttributes.SelectedRows[0].Index;
             string columnName = ((AttributeData)dgvAttributes.SelectedRows[0].DataBoundItem).Name;
-            if (EditAttribute(this.PrintingPress, this, Convert.ToString(lbCardTypes.Text), Convert.ToInt32(lbCardTypes.SelectedValue), ref columnName))
+            if (EditAttribute(this.PrintingPress, this, lbCardTypes.Text, Convert.ToInt32(lbCardTypes.SelectedValue), ref columnName))
             {
                 RefreshData(()=> 
                 {
@@ -1270,10 +1264,10 @@ namespace Card_Builder.Card_Metadata
             using (PrintingPress.Game.CreateConnection())
             {
                 Dictionary<string, int> colDict = new Dictionary<string, int>();
-                DataTable dbRef = PrintingPress.Game.ExecuteTable("PRAGMA table_info(" + FullTableName + ");");
-                for (int i = 0; i < dbRef.Rows.Count; i++)
+                DataTable columnInfo = PrintingPress.Game.ExecuteTable("PRAGMA table_info(" + FullTableName + ");");
+                for (int i = 0; i < columnInfo.Rows.Count; i++)
                 {
-                    DataRow row = dbRef.Rows[i];
+                    DataRow row = columnInfo.Rows[i];
                     colDict.Add(Convert.ToString(row["name"]), i);
                 }
                 foreach (string field in Fields)
@@ -1282,11 +1276,10 @@ namespace Card_Builder.Card_Metadata
                     // -1 marks a name with no schema row. A field that is itself a copy made in
                     // this call cannot be looked up.
                     colDict.Add(name, -1);
-                    Object defValue = dbRef.Rows[colDict[field]]["dflt_value"];
-                    string defPortion = Convert.ToString(defValue);
+                    string defPortion = Convert.ToString(columnInfo.Rows[colDict[field]]["dflt_value"]);
                     if (!string.IsNullOrWhiteSpace(defPortion))
                         defPortion = " DEFAULT " + defPortion;
-                    PrintingPress.Game.ExecuteNonQuery("ALTER TABLE " + FullTableName.AddTableBrackets() + " ADD COLUMN " + name.AddTableBrackets() + " " + dbRef.Rows[colDict[field]]["type"] + defPortion);
+                    PrintingPress.Game.ExecuteNonQuery("ALTER TABLE " + FullTableName.AddTableBrackets() + " ADD COLUMN " + name.AddTableBrackets() + " " + columnInfo.Rows[colDict[field]]["type"] + defPortion);
                     PrintingPress.Game.ExecuteNonQuery("UPDATE " + FullTableName.AddTableBrackets() + " SET " + name.AddTableBrackets() + " = " + field.AddTableBrackets());
                     PrintingPress.Game.ExecuteNonQuery("INSERT INTO " + CardTypePairedDataRelationshipTable.AddTableBrackets() + " (" + CardTypePairedDataRelationshipCTTableColumn.AddTableBrackets() + ", " + CardTypePairedDataRelationshipCTFieldColumn.AddTableBrackets() + ", " + CardTypePairedDataRelationshipPDTableColumn.AddTableBrackets() + ") SELECT " + CardTypePairedDataRelationshipCTTableColumn.AddTableBrackets() + ", @NewField, " + CardTypePairedDataRelationshipPDTableColumn.AddTableBrackets() + " FROM " + CardTypePairedDataRelationshipTable.AddTableBrackets() + " WHERE " + CardTypePairedDataRelationshipCTTableColumn.AddTableBrackets() + " = @TableID AND " + CardTypePairedDataRelationshipCTFieldColumn.AddTableBrackets() + " = @OldField ", new GameData.QueryParameter("NewField", name), new GameData.QueryParameter("TableID", TableID), new GameData.QueryParameter("OldField", field));
                 }
@@ -1300,12 +1293,12 @@ namespace Card_Builder.Card_Metadata
         private void DuplicateAttributes()
         {
             List<string> fields = new List<string>();
-            foreach (Object row in dgvAttributes.SelectedRows)
+            foreach (DataGridViewRow row in dgvAttributes.SelectedRows)
             {
-                string name = ((AttributeData)((DataGridViewRow)row).DataBoundItem).Name;
+                string name = ((AttributeData)row.DataBoundItem).Name;
                 fields.Add(name);
             }
-            if (DuplicateAttribute(PrintingPress, GetFullTableName(Convert.ToString(lbCardTypes.Text)), Convert.ToInt32(lbCardTypes.SelectedValue), fields))
+            if (DuplicateAttribute(PrintingPress, GetFullTableName(lbCardTypes.Text), Convert.ToInt32(lbCardTypes.SelectedValue), fields))
             {
                 RefreshData(()=> {
                     int newIndex = dgvAttributes.Rows.Count - 1;
@@ -1342,7 +1335,7 @@ namespace Card_Builder.Card_Metadata
                 ++c;
             }
             DataTable table = PrintingPress.Game.ExecuteTable("PRAGMA table_info(" + FullTableName + ");");
-            List<string> oldName = new List<string>();
+            List<string> keptColumns = new List<string>();
             string reCreate = "";
             string copy = "";
             HashSet<int> deleteIndicies = new HashSet<int>();
@@ -1358,7 +1351,7 @@ namespace Card_Builder.Card_Metadata
                     deleteIndicies.Add(recCount);
                     continue;
                 }
-                oldName.Add(name);
+                keptColumns.Add(name);
                 if (reCreate != "")
                     reCreate += ", ";
                 if (copy != "")
@@ -1374,7 +1367,7 @@ namespace Card_Builder.Card_Metadata
                 reCreate += name.AddTableBrackets() + " " + dataType + defPortion;
                 copy += name.AddTableBrackets();
             }
-            const string TableName = "PPSys_columndeletetable";
+            const string TempTableName = "PPSys_columndeletetable";
             //Table renaming is necessary for data that involves field names in other tables, such as templates (but not paired data, have to delete rows too)
             StringBuilder query = new StringBuilder();
             query.Append("BEGIN; ");
@@ -1392,7 +1385,7 @@ namespace Card_Builder.Card_Metadata
             query.Append("ALTER TABLE ");
             query.Append(FullTableName);
             query.Append(" RENAME TO ");
-            query.Append(TableName.AddTableBrackets());
+            query.Append(TempTableName.AddTableBrackets());
             query.Append(";");
             query.Append("CREATE TABLE ");
             query.Append(FullTableName);
@@ -1400,18 +1393,18 @@ namespace Card_Builder.Card_Metadata
             query.Append(reCreate);
             query.Append("); ");
             //copy if possible
-            if (oldName.Count > 1) // don't copy or use a comma if the only column is ID, ID is first
+            if (keptColumns.Count > 1) // don't copy or use a comma if the only column is ID, ID is first
             {
                 query.Append("INSERT INTO ");
                 query.Append(FullTableName);
                 query.Append(" SELECT ");
                 query.Append(copy);
                 query.Append(" FROM ");
-                query.Append(TableName.AddTableBrackets());
+                query.Append(TempTableName.AddTableBrackets());
                 query.Append(";");
             }
             query.Append(" DROP TABLE ");
-            query.Append(TableName.AddTableBrackets());
+            query.Append(TempTableName.AddTableBrackets());
             query.Append(";");
             query.Append("COMMIT; ");
             parameters.Add(new GameData.QueryParameter("Table", TableID));
@@ -1437,7 +1430,7 @@ namespace Card_Builder.Card_Metadata
                 minSelectedIndex = Math.Min(minSelectedIndex, row.Index);
             }
 
-            if (DeleteAttributes(PrintingPress, GetFullTableName(Convert.ToString(lbCardTypes.Text)), Convert.ToInt32(lbCardTypes.SelectedValue), fields))
+            if (DeleteAttributes(PrintingPress, GetFullTableName(lbCardTypes.Text), Convert.ToInt32(lbCardTypes.SelectedValue), fields))
             {
                 RefreshData(()=> {
                     if (minSelectedIndex != int.MaxValue)
