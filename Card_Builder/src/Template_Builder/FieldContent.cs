@@ -56,10 +56,10 @@ namespace Card_Builder.Template_Builder
 		public void SetContentLocationFromControl(Size ControlDimensions, Rectangle ContentLocationControl)
 		{
 			this.ContentLocation = new RectangleF(
-				(float)ContentLocationControl.X / (float)ControlDimensions.Width,
-				(float)ContentLocationControl.Y / (float)ControlDimensions.Height,
-				(float)ContentLocationControl.Width / (float)ControlDimensions.Width,
-				(float)ContentLocationControl.Height / (float)ControlDimensions.Height);
+				(float)ContentLocationControl.X / ControlDimensions.Width,
+				(float)ContentLocationControl.Y / ControlDimensions.Height,
+				(float)ContentLocationControl.Width / ControlDimensions.Width,
+				(float)ContentLocationControl.Height / ControlDimensions.Height);
 		}
 
 		public override string ToString()
@@ -136,9 +136,8 @@ namespace Card_Builder.Template_Builder
 			Font fnt = null;
 			if (font)
 			{
-				string sfnt = Reader.ReadString();
 				// If the converter yields anything other than a Font, the field keeps no font.
-				fnt = new FontConverter().ConvertFromString(sfnt) as Font;
+				fnt = new FontConverter().ConvertFromString(Reader.ReadString()) as Font;
 			}
 
 			Color clr = Color.FromArgb(Reader.ReadInt32());

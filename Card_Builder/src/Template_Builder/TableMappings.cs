@@ -94,8 +94,7 @@ namespace Card_Builder.Template_Builder
                 ObservableCollection<FieldContent> fieldList = new ObservableCollection<FieldContent>();
                 for (int j = 0; j < mappingCount; j++)
                 {
-                    FieldContent f = FieldContent.Read(Reader);
-                    fieldList.Add(f);
+                    fieldList.Add(FieldContent.Read(Reader));
                 }
 
                 // Dictionary.Add throws on a repeated table name. Data written from a dictionary

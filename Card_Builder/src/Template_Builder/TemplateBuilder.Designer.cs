@@ -104,7 +104,7 @@ namespace Card_Builder.Template_Builder
             this.splitContainer1.Panel1.Controls.Add(this.btnTemplateAdd);
             this.splitContainer1.Panel1.Controls.Add(this.lbTemplates);
             this.splitContainer1.Panel1.Controls.Add(this.label1);
-            this.splitContainer1.Panel1.MouseDown += new System.Windows.Forms.MouseEventHandler(this.DelesectFieldsOnClick);
+            this.splitContainer1.Panel1.MouseDown += new System.Windows.Forms.MouseEventHandler(this.DeselectFieldsOnClick);
             // 
             // splitContainer1.Panel2
             // 
@@ -221,7 +221,7 @@ namespace Card_Builder.Template_Builder
             this.splitContainer2.Panel1.Controls.Add(this.txtCardWidth);
             this.splitContainer2.Panel1.Controls.Add(this.label5);
             this.splitContainer2.Panel1.Controls.Add(this.label4);
-            this.splitContainer2.Panel1.MouseDown += new System.Windows.Forms.MouseEventHandler(this.DelesectFieldsOnClick);
+            this.splitContainer2.Panel1.MouseDown += new System.Windows.Forms.MouseEventHandler(this.DeselectFieldsOnClick);
             // 
             // splitContainer2.Panel2
             // 
@@ -230,7 +230,7 @@ namespace Card_Builder.Template_Builder
             this.splitContainer2.Panel2.Controls.Add(this.btnPreviewNext);
             this.splitContainer2.Panel2.Controls.Add(this.pbTemplatePreview);
             this.splitContainer2.Panel2.Controls.Add(this.label3);
-            this.splitContainer2.Panel2.MouseDown += new System.Windows.Forms.MouseEventHandler(this.DelesectFieldsOnClick);
+            this.splitContainer2.Panel2.MouseDown += new System.Windows.Forms.MouseEventHandler(this.DeselectFieldsOnClick);
             this.splitContainer2.Size = new System.Drawing.Size(424, 521);
             this.splitContainer2.SplitterDistance = 141;
             this.splitContainer2.TabIndex = 0;
@@ -659,7 +659,7 @@ namespace Card_Builder.Template_Builder
             this.Text = "Template Builder";
             this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.TemplateBuilder_FormClosed);
             this.Load += new System.EventHandler(this.TemplateBuilder_Load);
-            this.MouseDown += new System.Windows.Forms.MouseEventHandler(this.DelesectFieldsOnClick);
+            this.MouseDown += new System.Windows.Forms.MouseEventHandler(this.DeselectFieldsOnClick);
             this.splitContainer1.Panel1.ResumeLayout(false);
             this.splitContainer1.Panel1.PerformLayout();
             this.splitContainer1.Panel2.ResumeLayout(false);

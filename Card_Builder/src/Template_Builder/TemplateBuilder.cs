@@ -268,7 +268,7 @@ namespace Card_Builder.Template_Builder
                 string template = lbTemplates.Text;
                 // This must be read before the empty check. With no selection, SelectedValue is
                 // null, and Convert.ToInt32 turns that into 0.
-                int ctKey = Convert.ToInt32(lbTemplates.SelectedValue);
+                int templateId = Convert.ToInt32(lbTemplates.SelectedValue);
                 // An empty selection disables every editing control and drops the loaded preset.
                 // Paint and hit-testing then see a null Preset and draw nothing.
                 if (string.IsNullOrEmpty(template))
@@ -299,7 +299,7 @@ namespace Card_Builder.Template_Builder
                 using (this.PrintingPress.Game.CreateConnection())
                 using (IReadData reader = this.PrintingPress.Game.ExecuteReader(
                     "SELECT " + HelperFunctions.AddTableBrackets(KeyColumn) + ", " + HelperFunctions.AddTableBrackets(DataColumn) + ", " + HelperFunctions.AddTableBrackets(CardTypeTableColumn) + " FROM " + HelperFunctions.AddTableBrackets(MetaTableName) + " WHERE " + HelperFunctions.AddTableBrackets(IDColumn) + " = @ID",
-                    new QueryParameter("ID", ctKey)))
+                    new QueryParameter("ID", templateId)))
                 {
                     if (reader.Read())
                     {
@@ -388,15 +388,15 @@ namespace Card_Builder.Template_Builder
         /// <param name="Preset"></param>
         private void SetTemplateFields(Preset Preset)
         {
-            var pair = (TextBoxTag)txtCardWidth.Tag;
-            txtCardWidth.Text = pair.LastValidValue = Preset.CardWidth.ToString();
-            pair = (TextBoxTag)txtCardHeight.Tag;
-            txtCardHeight.Text = pair.LastValidValue = Preset.CardHeight.ToString();
-            pair = (TextBoxTag)txtCardPpi.Tag;
-            txtCardPpi.Text = pair.LastValidValue = Preset.CardPpi.ToString();
+            var tag = (TextBoxTag)txtCardWidth.Tag;
+            txtCardWidth.Text = tag.LastValidValue = Preset.CardWidth.ToString();
+            tag = (TextBoxTag)txtCardHeight.Tag;
+            txtCardHeight.Text = tag.LastValidValue = Preset.CardHeight.ToString();
+            tag = (TextBoxTag)txtCardPpi.Tag;
+            txtCardPpi.Text = tag.LastValidValue = Preset.CardPpi.ToString();
             // The field list binds directly to the preset's mapping list. The add, move and delete
             // methods change that same list and then call PersistFields.
-            lbxFields.DataSource = Preset.GetTableMappings().GetMappings(MappingName) as IList<FieldContent>;
+            lbxFields.DataSource = Preset.GetTableMappings().GetMappings(MappingName);
             lbxFields.DisplayMember = "DisplayName";
             // Writing the preset straight after loading it stores a template that has just been
             // given a default preset. Otherwise its data column would stay empty.
@@ -573,8 +573,8 @@ namespace Card_Builder.Template_Builder
                     // last_insert_rowid belongs to the connection. The insert and this read share
                     // the connection opened by the using block above, so the ID returned is the
                     // one for the row just copied.
-                    int CTID = Convert.ToInt32(Press.Game.ExecuteScalar("SELECT last_insert_rowid();"));
-                    created.Add(new TableIdentifier(name, CTID));
+                    int templateId = Convert.ToInt32(Press.Game.ExecuteScalar("SELECT last_insert_rowid();"));
+                    created.Add(new TableIdentifier(name, templateId));
                 }
                 return true;
             }
@@ -1076,7 +1076,7 @@ namespace Card_Builder.Template_Builder
             foreach (DataRow CTRow in PrintingPress.Game.ExecuteTable(
                 "SELECT " + HelperFunctions.AddTableBrackets(CardTypes.CardTypePairedDataRelationshipCTTableColumn) + " FROM " + HelperFunctions.AddTableBrackets(CardTypes.CardTypePairedDataRelationshipTable) + " WHERE " + HelperFunctions.AddTableBrackets(CardTypes.CardTypePairedDataRelationshipPDTableColumn) + " = @PdId",
                 null, new QueryParameter("PdId", PairedDataTableID)).Rows)
-            //Where CardTypeToPairedDataTableColumn == PairedDataTableID
+            //Where CardTypePairedDataRelationshipPDTableColumn == PairedDataTableID
             {
                 RenameTemplateFieldsFromCardTypeField(PrintingPress, Convert.ToInt32(CTRow[CardTypes.CardTypePairedDataRelationshipCTTableColumn]), SourceTableName, false, OldFieldToNewFields);
             }
@@ -1118,7 +1118,7 @@ namespace Card_Builder.Template_Builder
             foreach (DataRow CTRow in PrintingPress.Game.ExecuteTable(
                 "SELECT " + HelperFunctions.AddTableBrackets(CardTypes.CardTypePairedDataRelationshipCTTableColumn) + " FROM " + HelperFunctions.AddTableBrackets(CardTypes.CardTypePairedDataRelationshipTable) + " WHERE " + HelperFunctions.AddTableBrackets(CardTypes.CardTypePairedDataRelationshipPDTableColumn) + " = @PdId",
                 null, new QueryParameter("PdId", PairedDataTableID)).Rows)
-            //Where CardTypeToPairedDataTableColumn == PairedDataTableID
+            //Where CardTypePairedDataRelationshipPDTableColumn == PairedDataTableID
             {
                 RenameTemplateSourceTableFromCardType(PrintingPress, Convert.ToInt32(CTRow[CardTypes.CardTypePairedDataRelationshipCTTableColumn]), OldTableToNewTable);
             }
@@ -1154,7 +1154,7 @@ namespace Card_Builder.Template_Builder
             foreach (DataRow CTRow in PrintingPress.Game.ExecuteTable(
                 "SELECT " + HelperFunctions.AddTableBrackets(CardTypes.CardTypePairedDataRelationshipCTTableColumn) + " FROM " + HelperFunctions.AddTableBrackets(CardTypes.CardTypePairedDataRelationshipTable) + " WHERE " + HelperFunctions.AddTableBrackets(CardTypes.CardTypePairedDataRelationshipPDTableColumn) + " = @PdId",
                 null, new QueryParameter("PdId", PairedDataTableID)).Rows)
-            //Where CardTypeToPairedDataTableColumn == PairedDataTableID
+            //Where CardTypePairedDataRelationshipPDTableColumn == PairedDataTableID
             {
                 DeleteTemplateFieldsFromCardTypeFields(PrintingPress, Convert.ToInt32(CTRow[CardTypes.CardTypePairedDataRelationshipCTTableColumn]), SourceTableName, Fields);
             }
@@ -1165,7 +1165,7 @@ namespace Card_Builder.Template_Builder
             foreach (DataRow CTRow in PrintingPress.Game.ExecuteTable(
                 "SELECT " + HelperFunctions.AddTableBrackets(CardTypes.CardTypePairedDataRelationshipCTTableColumn) + " FROM " + HelperFunctions.AddTableBrackets(CardTypes.CardTypePairedDataRelationshipTable) + " WHERE " + HelperFunctions.AddTableBrackets(CardTypes.CardTypePairedDataRelationshipPDTableColumn) + " = @PdId",
                 null, new QueryParameter("PdId", PDTableID)).Rows)
-            //Where CardTypeToPairedDataTableColumn == PairedDataTableID
+            //Where CardTypePairedDataRelationshipPDTableColumn == PairedDataTableID
             {
                 DeleteTemplateFieldsFromSourceTable(PrintingPress, Convert.ToInt32(CTRow[CardTypes.CardTypePairedDataRelationshipCTTableColumn]), new string[] { FullTableName });
             }
@@ -1507,28 +1507,28 @@ namespace Card_Builder.Template_Builder
             var tb = sender as TextBox;
             if (tb == null)
                 return false;
-            TextBoxTag pair = tb.Tag as TextBoxTag;
-            if (pair == null)
+            TextBoxTag tag = tb.Tag as TextBoxTag;
+            if (tag == null)
                 return false;
             float val;
             if (Single.TryParse(tb.Text, out val))
             {
                 // The parsed value is clamped to the range in the box's tag. For example, a width
                 // of 20 becomes 12, and 0 becomes 0.1.
-                val = Math.Min(Math.Max(val, pair.MinValue), pair.MaxValue);
+                val = Math.Min(Math.Max(val, tag.MinValue), tag.MaxValue);
 
                 // The method returns true only when the clamped value differs from the last
                 // accepted one. Callers rewrite the preset and refresh only on a real change. An
                 // unparsable last value also counts as a change.
-                if (!Single.TryParse(pair.LastValidValue, out float oldVal) || val != oldVal)
+                if (!Single.TryParse(tag.LastValidValue, out float oldVal) || val != oldVal)
                 {
-                    tb.Text = pair.LastValidValue = val.ToString();
+                    tb.Text = tag.LastValidValue = val.ToString();
                     return true;
                 }
             }
             // Text that fails to parse, or that clamps back to the same value, is replaced by the
             // last accepted text. The box therefore never keeps invalid input.
-            tb.Text = pair.LastValidValue;
+            tb.Text = tag.LastValidValue;
             return false;
         }
 
@@ -1600,7 +1600,7 @@ namespace Card_Builder.Template_Builder
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void DelesectFieldsOnClick(object sender, MouseEventArgs e)
+        private void DeselectFieldsOnClick(object sender, MouseEventArgs e)
         {
             if (e.Button != MouseButtons.Left)
             {
@@ -1660,8 +1660,7 @@ namespace Card_Builder.Template_Builder
                     Rectangle rect = content.GetContentLocationControl(bit_size.Width, bit_size.Height);
                     rect.X += (pbTemplatePreview.Width - bit_size.Width) / 2;
                     rect.Y += (pbTemplatePreview.Height - bit_size.Height) / 2;
-                    Point p = e.Location;
-                    if (rect.Contains(p))
+                    if (rect.Contains(e.Location))
                     {
                         highlightedFields.Add(i);
                     }
