@@ -250,7 +250,7 @@ namespace Card_Builder.Card_Data
     )
     {
       base.OnWriteState(Writer);
-      Writer.Write((int)cbCardType.SelectedIndex);
+      Writer.Write(cbCardType.SelectedIndex);
     }
 
     protected override void OnReadState(
@@ -387,9 +387,8 @@ namespace Card_Builder.Card_Data
           sb.Append(", ");
         }
         sb.Append("@param" + counter);
-        object val = ac.GetData(colName);
         queryParams.Add(
-          new QueryParameter("param" + counter, val)
+          new QueryParameter("param" + counter, ac.GetData(colName))
         );
         counter++;
       }
@@ -414,7 +413,7 @@ namespace Card_Builder.Card_Data
 
     private void AddCard()
     {
-      if (AddCard(PrintingPress, Template, this, Convert.ToString(cbCardType.Text), Convert.ToInt32(cbCardType.SelectedValue), out int NewCardID))
+      if (AddCard(PrintingPress, Template, this, cbCardType.Text, Convert.ToInt32(cbCardType.SelectedValue), out int NewCardID))
       {
         this.RefreshData(() =>
           cdvCardData.SelectCardRowByID(NewCardID)
@@ -458,9 +457,8 @@ namespace Card_Builder.Card_Data
         }
         sb.Append(HelperFunctions.AddTableBrackets(colName));
         sb.Append(" = @param" + counter);
-        object val = ac.GetData(colName);
         queryParams.Add(
-          new QueryParameter("param" + counter, val)
+          new QueryParameter("param" + counter, ac.GetData(colName))
         );
         counter++;
       }
@@ -483,13 +481,12 @@ namespace Card_Builder.Card_Data
 
     private void EditCard()
     {
-      string CardTypeName = Convert.ToString(cbCardType.Text);
+      string CardTypeName = cbCardType.Text;
       int CTTableID = Convert.ToInt32(cbCardType.SelectedValue);
       if (cdvCardData.SelectedRows.Count <= 0)
       {
         return;
       }
-      int SelectedRow = cdvCardData.SelectedRows[0].Index;
       int ID = Convert.ToInt32(
         cdvCardData.SelectedRows[0].Cells[CardTypes.IDColumn].Value
       );
@@ -564,13 +561,13 @@ namespace Card_Builder.Card_Data
     private void DuplicateCards()
     {
       List<int> Ids = new List<int>();
-      foreach (DataGridViewRow ir in cdvCardData.SelectedRows)
+      foreach (DataGridViewRow row in cdvCardData.SelectedRows)
       {
         Ids.Add(
-          Convert.ToInt32(ir.Cells[CardTypes.IDColumn].Value)
+          Convert.ToInt32(row.Cells[CardTypes.IDColumn].Value)
         );
       }
-      if (DuplicateCards(PrintingPress, Convert.ToString(cbCardType.Text), Ids))
+      if (DuplicateCards(PrintingPress, cbCardType.Text, Ids))
       {
         // The copies have new IDs, so the original IDs are reselected after the refresh.
         this.RefreshData(() =>
@@ -640,14 +637,14 @@ namespace Card_Builder.Card_Data
     {
       int minSelectedIndex = int.MaxValue;
       List<int> Ids = new List<int>();
-      foreach (DataGridViewRow ir in cdvCardData.SelectedRows)
+      foreach (DataGridViewRow row in cdvCardData.SelectedRows)
       {
         Ids.Add(
-          Convert.ToInt32(ir.Cells[CardTypes.IDColumn].Value)
+          Convert.ToInt32(row.Cells[CardTypes.IDColumn].Value)
         );
-        minSelectedIndex = Math.Min(minSelectedIndex, ir.Index);
+        minSelectedIndex = Math.Min(minSelectedIndex, row.Index);
       }
-      if (DeleteCards(PrintingPress, Convert.ToString(cbCardType.Text), Ids))
+      if (DeleteCards(PrintingPress, cbCardType.Text, Ids))
       {
         this.RefreshData(() =>
         {
@@ -761,9 +758,8 @@ namespace Card_Builder.Card_Data
       }
 
       // Get all cards
-      Connection clna_connection = PrintingPress.Game.CreateConnection();
-      string TableType = Convert.ToString(cbCardType.Text);
-      string TableName = CardTypes.GetFullTableName(TableType, true);
+      Connection pairedConnection = PrintingPress.Game.CreateConnection();
+      string TableType = cbCardType.Text;
       List<QueryParameter> queryParams = new List<QueryParameter>();
 
       ColumnCollection cols;
@@ -794,7 +790,7 @@ namespace Card_Builder.Card_Data
         PaperHeight = 0,
         Template = this.Template,
         Data = Reader,
-        PairedConnection = clna_connection,
+        PairedConnection = pairedConnection,
         OpenDirectories = new string[] { path },
         SingleFilename = path,
         PaperFilename = path
@@ -996,7 +992,7 @@ namespace Card_Builder.Card_Data
       }
       // Image cells always show the default card icon in the grid. Real image bytes are loaded
       // only on hover for the tooltip, which keeps large blobs out of grid painting.
-      if (e.DesiredType == typeof(Image) && dgv.Rows[RowIndex].Cells[ColumnIndex] is DataGridViewImageCell && e.Value != (object)Properties.Resources.DefaultCardIcon)
+      if (e.DesiredType == typeof(Image) && dgv.Rows[RowIndex].Cells[ColumnIndex] is DataGridViewImageCell && e.Value != Properties.Resources.DefaultCardIcon)
       {
         e.FormattingApplied = true;
         e.Value = Properties.Resources.DefaultCardIcon;
@@ -1030,7 +1026,7 @@ namespace Card_Builder.Card_Data
 
       if (GetImageCell(dgv, e.ColumnIndex, e.RowIndex) != null)
       {
-        Image img = GetTooltipImage(sender as DataGridView, e.ColumnIndex, e.RowIndex, true);
+        Image img = GetTooltipImage(dgv, e.ColumnIndex, e.RowIndex, true);
         if (img != null)
         {
           Tag.Tooltip.SetToolTipTitle(dgv, "");

@@ -306,8 +306,8 @@ namespace Card_Builder.Paired_Data {
 				using (PrintingPress.Game.CreateConnection()) {
 					// The registry ID is read under the old name, before the registry row is
 					// renamed, because the lookup would find nothing afterwards.
-					int CardTypeId = Convert.ToInt32(PrintingPress.Game.ExecuteScalar("SELECT " + HelperFunctions.AddTableBrackets(IDColumn) + " FROM " + HelperFunctions.AddTableBrackets(MetaTableName) + " WHERE " + HelperFunctions.AddTableBrackets(KeyColumn) + " = @Table", new QueryParameter("Table", CurrentTableName)));
-					TemplateBuilder.RenameTemplateSourceTableFromPairedData(PrintingPress, CardTypeId, new Dictionary<string, string>() { { GetFullTableName(CurrentTableName, false), GetFullTableName(Name, false) } });
+					int PairedDataTableID = Convert.ToInt32(PrintingPress.Game.ExecuteScalar("SELECT " + HelperFunctions.AddTableBrackets(IDColumn) + " FROM " + HelperFunctions.AddTableBrackets(MetaTableName) + " WHERE " + HelperFunctions.AddTableBrackets(KeyColumn) + " = @Table", new QueryParameter("Table", CurrentTableName)));
+					TemplateBuilder.RenameTemplateSourceTableFromPairedData(PrintingPress, PairedDataTableID, new Dictionary<string, string>() { { GetFullTableName(CurrentTableName, false), GetFullTableName(Name, false) } });
 
 					PrintingPress.Game.ExecuteNonQuery("UPDATE " + HelperFunctions.AddTableBrackets(MetaTableName) + " SET " + HelperFunctions.AddTableBrackets(KeyColumn) + " = @NewName WHERE " + HelperFunctions.AddTableBrackets(KeyColumn) + " = @OldName", new QueryParameter("NewName", Name), new QueryParameter("OldName", CurrentTableName));
 					PrintingPress.Game.ExecuteNonQuery("ALTER TABLE " + GetFullTableName(CurrentTableName) + "RENAME TO " + GetFullTableName(Name) + ";");
@@ -510,7 +510,7 @@ namespace Card_Builder.Paired_Data {
 				string ToColumns = "";
 				string ToColumnsAs = "";
 				foreach (DataRow dr in Columns.Rows) {
-					string ColumnName2 = Convert.ToString(dr["ColumnName"]);
+					string CurrentColumn = Convert.ToString(dr["ColumnName"]);
 					if (FromColumns != "") {
 						FromColumns += ", ";
 					}
@@ -522,25 +522,25 @@ namespace Card_Builder.Paired_Data {
 					}
 					// When the type changes, the column's old values are dropped and it becomes
 					// NULL in every row rather than being converted.
-					if (ColumnName2 == ColumnName && TypeChanged) {
+					if (CurrentColumn == ColumnName && TypeChanged) {
 						FromColumns += "NULL";
 					} else {
-						FromColumns += HelperFunctions.AddTableBrackets(ColumnName2);
+						FromColumns += HelperFunctions.AddTableBrackets(CurrentColumn);
 					}
-					if (ColumnName2 == ColumnName) {
+					if (CurrentColumn == ColumnName) {
 						ToColumns += HelperFunctions.AddTableBrackets(NewName) + " " + HelperFunctions.SqlDataTypeFromContent(NewType);
 						ToColumnsAs += HelperFunctions.AddTableBrackets(NewName);
 					} else {
 						string DataType;
-						if (ColumnName2 == IDColumn) {
+						if (CurrentColumn == IDColumn) {
 							DataType = IdDeclaration;
-						} else if (ColumnName2 == KeyColumn) {
+						} else if (CurrentColumn == KeyColumn) {
 							DataType = NameDeclaration;
 						} else {
 							DataType = HelperFunctions.SqlDataTypeFromType(dr["DataType"] as Type);
 						}
-						ToColumns += HelperFunctions.AddTableBrackets(ColumnName2) + " " + DataType;
-						ToColumnsAs += HelperFunctions.AddTableBrackets(ColumnName2);
+						ToColumns += HelperFunctions.AddTableBrackets(CurrentColumn) + " " + DataType;
+						ToColumnsAs += HelperFunctions.AddTableBrackets(CurrentColumn);
 					}
 				}
 
@@ -578,10 +578,10 @@ namespace Card_Builder.Paired_Data {
 				QueryBuilder.Append(TempTable);
 				QueryBuilder.Append("; COMMIT;");
 
-				int cardTypeId = Convert.ToInt32(PrintingPress.Game.ExecuteScalar("SELECT " + HelperFunctions.AddTableBrackets(IDColumn) + " FROM " + HelperFunctions.AddTableBrackets(MetaTableName) + " WHERE " + HelperFunctions.AddTableBrackets(KeyColumn) + " = @Table", new QueryParameter("Table", UserFriendlyTableName)));
+				int PairedDataTableID = Convert.ToInt32(PrintingPress.Game.ExecuteScalar("SELECT " + HelperFunctions.AddTableBrackets(IDColumn) + " FROM " + HelperFunctions.AddTableBrackets(MetaTableName) + " WHERE " + HelperFunctions.AddTableBrackets(KeyColumn) + " = @Table", new QueryParameter("Table", UserFriendlyTableName)));
 				// Templates that refer to the column are updated to the new name before the table
 				// itself changes.
-				TemplateBuilder.RenameTemplateFieldsFromPairedDataField(PrintingPress, cardTypeId, FullName, new Dictionary<string, string>() { { ColumnName, NewName } });
+				TemplateBuilder.RenameTemplateFieldsFromPairedDataField(PrintingPress, PairedDataTableID, FullName, new Dictionary<string, string>() { { ColumnName, NewName } });
 				using (PrintingPress.Game.CreateConnection()) {
 					PrintingPress.Game.ExecuteNonQuery(QueryBuilder.ToString());
 				}
@@ -675,10 +675,10 @@ namespace Card_Builder.Paired_Data {
 			QueryBuilder.Append(TempTable);
 			QueryBuilder.Append("; COMMIT;");
 
-			int cardTypeId = Convert.ToInt32(PrintingPress.Game.ExecuteScalar("SELECT " + HelperFunctions.AddTableBrackets(IDColumn) + " FROM " + HelperFunctions.AddTableBrackets(MetaTableName) + " WHERE " + HelperFunctions.AddTableBrackets(KeyColumn) + " = @Table", new QueryParameter("Table", UserFriendlyName)));
+			int PairedDataTableID = Convert.ToInt32(PrintingPress.Game.ExecuteScalar("SELECT " + HelperFunctions.AddTableBrackets(IDColumn) + " FROM " + HelperFunctions.AddTableBrackets(MetaTableName) + " WHERE " + HelperFunctions.AddTableBrackets(KeyColumn) + " = @Table", new QueryParameter("Table", UserFriendlyName)));
 			// Template fields that use the removed columns are deleted before the table is
 			// rebuilt.
-			TemplateBuilder.DeleteTemplateFieldFromPairedDataFields(PrintingPress, cardTypeId, FullName, Columns);
+			TemplateBuilder.DeleteTemplateFieldFromPairedDataFields(PrintingPress, PairedDataTableID, FullName, Columns);
 			using (PrintingPress.Game.CreateConnection()) {
 				PrintingPress.Game.ExecuteNonQuery(QueryBuilder.ToString());
 			}
@@ -903,10 +903,10 @@ namespace Card_Builder.Paired_Data {
 					if (ID == null || ID == DBNull.Value) {
 						return;
 					}
-					int ID2 = Convert.ToInt32(ID);
-					object Data = PrintingPress.Game.ExecuteScalar("SELECT " + HelperFunctions.AddTableBrackets(image.OwningColumn.Name) + " FROM " + HelperFunctions.AddTableBrackets(TableColumns.FullTableName) + " WHERE " + HelperFunctions.AddTableBrackets(TableColumns.PrimaryKeyColumn.DisplayName) + " = @ID", new QueryParameter("ID", ID2));
+					int RowID = Convert.ToInt32(ID);
+					object Data = PrintingPress.Game.ExecuteScalar("SELECT " + HelperFunctions.AddTableBrackets(image.OwningColumn.Name) + " FROM " + HelperFunctions.AddTableBrackets(TableColumns.FullTableName) + " WHERE " + HelperFunctions.AddTableBrackets(TableColumns.PrimaryKeyColumn.DisplayName) + " = @ID", new QueryParameter("ID", RowID));
 					if (Data is byte[]) {
-						dgvTableData.DoDragDrop((byte[])Data, DragDropEffects.Copy);
+						dgvTableData.DoDragDrop(Data, DragDropEffects.Copy);
 					}
 				}
 			}
@@ -983,15 +983,15 @@ namespace Card_Builder.Paired_Data {
 			if (ID == null || ID == DBNull.Value) {
 				return;
 			}
-			int ID2 = Convert.ToInt32(ID);
+			int RowID = Convert.ToInt32(ID);
 
 			// Returns 1 or 0 depending on whether the stored value is NULL, so the image bytes are
 			// not read just to check it.
-			object RealCell = PrintingPress.Game.ExecuteScalar("SELECT CASE WHEN " + HelperFunctions.AddTableBrackets(Column.DisplayName) + " IS NULL THEN 0 ELSE 1 END FROM " + HelperFunctions.AddTableBrackets(TableColumns.FullTableName) + " WHERE " + HelperFunctions.AddTableBrackets(PrimaryKeyColumn.DisplayName) + " = @ID", new QueryParameter("ID", ID2));
-			if (RealCell == null || RealCell == DBNull.Value) {
+			object HasImage = PrintingPress.Game.ExecuteScalar("SELECT CASE WHEN " + HelperFunctions.AddTableBrackets(Column.DisplayName) + " IS NULL THEN 0 ELSE 1 END FROM " + HelperFunctions.AddTableBrackets(TableColumns.FullTableName) + " WHERE " + HelperFunctions.AddTableBrackets(PrimaryKeyColumn.DisplayName) + " = @ID", new QueryParameter("ID", RowID));
+			if (HasImage == null || HasImage == DBNull.Value) {
 				return;
 			}
-			if (!Convert.ToBoolean(RealCell)) {
+			if (!Convert.ToBoolean(HasImage)) {
 				return;
 			}
 
@@ -1059,37 +1059,37 @@ namespace Card_Builder.Paired_Data {
 
 		private void extractToFileToolStripMenuItem_Click(object sender, EventArgs e) {
 			// The image is read again at full size, not tooltip size, and saved as PNG.
-			DataGridViewImageCell Bufcell = GetRmbCell() as DataGridViewImageCell;
-			if (Bufcell != null) {
-				Image ImageFromCell = GetTooltipImage(dgvTableData, Bufcell.ColumnIndex, Bufcell.RowIndex, false);
+			DataGridViewImageCell ImageCell = GetRmbCell() as DataGridViewImageCell;
+			if (ImageCell != null) {
+				Image ImageFromCell = GetTooltipImage(dgvTableData, ImageCell.ColumnIndex, ImageCell.RowIndex, false);
 				if (ImageFromCell == null) {
 					MessageBox.Show("Cannot extract image; and image cannot be made from this value.", "Extract Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
 					return;
 				}
 				string Extension = HelperFunctions.GetFilenameExtension(ImageFormat.Png).ToLower();
-				SaveFileDialog Ofd = new SaveFileDialog();
-				Ofd.OverwritePrompt = true;
-				Ofd.AddExtension = true;
-				Ofd.DefaultExt = Extension;
-				Ofd.FileName = Guid.NewGuid().ToString();
-				Ofd.Filter = "Image File |" + Extension;
-				Ofd.Title = "Extract Image Location";
-				if (Ofd.ShowDialog(this) == DialogResult.OK) {
+				SaveFileDialog SaveDialog = new SaveFileDialog();
+				SaveDialog.OverwritePrompt = true;
+				SaveDialog.AddExtension = true;
+				SaveDialog.DefaultExt = Extension;
+				SaveDialog.FileName = Guid.NewGuid().ToString();
+				SaveDialog.Filter = "Image File |" + Extension;
+				SaveDialog.Title = "Extract Image Location";
+				if (SaveDialog.ShowDialog(this) == DialogResult.OK) {
 					try {
-						ImageFromCell.Save(Ofd.FileName, ImageFormat.Png);
+						ImageFromCell.Save(SaveDialog.FileName, ImageFormat.Png);
 					} catch {
 						MessageBox.Show("Cannot save image file. Please try again.", "Save Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
 					}
 				}
-				Ofd.Dispose();
+				SaveDialog.Dispose();
 				ImageFromCell.Dispose();
 			}
 		}
 
 		private void clearToolStripMenuItem_Click(object sender, EventArgs e) {
-			DataGridViewImageCell Bufcell = GetRmbCell() as DataGridViewImageCell;
-			if (Bufcell != null) {
-				Bufcell.Value = new byte[0];
+			DataGridViewImageCell ImageCell = GetRmbCell() as DataGridViewImageCell;
+			if (ImageCell != null) {
+				ImageCell.Value = new byte[0];
 			}
 		}
 
@@ -1161,9 +1161,9 @@ namespace Card_Builder.Paired_Data {
 				return null;
 			}
 
-			ColumnData Bufcol = TableColumns[dgv.Columns[Column].Name];
+			ColumnData ImageColumn = TableColumns[dgv.Columns[Column].Name];
 			ColumnData PrimaryKeyColumn = TableColumns.PrimaryKeyColumn;
-			if (Bufcol == null || PrimaryKeyColumn == null) {
+			if (ImageColumn == null || PrimaryKeyColumn == null) {
 				return null;
 			}
 			object cell = null;
@@ -1173,13 +1173,11 @@ namespace Card_Builder.Paired_Data {
 				if (ID == null || ID == DBNull.Value) {
 					return null;
 				}
-				int ID2 = Convert.ToInt32(ID);
-				cell = PrintingPress.Game.ExecuteScalar("SELECT " + HelperFunctions.AddTableBrackets(Bufcol.DisplayName) + " FROM " + HelperFunctions.AddTableBrackets(TableColumns.FullTableName) + " WHERE " + HelperFunctions.AddTableBrackets(PrimaryKeyColumn.DisplayName) + " = @ID", new QueryParameter("ID", ID2));
+				int RowID = Convert.ToInt32(ID);
+				cell = PrintingPress.Game.ExecuteScalar("SELECT " + HelperFunctions.AddTableBrackets(ImageColumn.DisplayName) + " FROM " + HelperFunctions.AddTableBrackets(TableColumns.FullTableName) + " WHERE " + HelperFunctions.AddTableBrackets(PrimaryKeyColumn.DisplayName) + " = @ID", new QueryParameter("ID", RowID));
 			}
 			if (cell is byte[]) {
-				byte[] ImageData = (byte[])cell;
-
-				return GetImageFromBytes(ImageData, ResizeToTooltip ? new int?(TooltipSideSize) : new int?());
+				return GetImageFromBytes((byte[])cell, ResizeToTooltip ? new int?(TooltipSideSize) : new int?());
 			}
 			return null;
 
