@@ -222,27 +222,27 @@ namespace Card_Builder
                 }
 
                 // I know stupid assign and then check
-                Preset t = ExportParams.Template;
+                Preset template = ExportParams.Template;
                 try
                 {
                     // A row may carry its own template, as a Preset or as serialized bytes. If the
                     // column is missing or the read throws, the default template is kept.
                     var templateObj = dataReader[ExportParams.TemplateColumnName];
                     if (templateObj is Preset)
-                        t = templateObj as Preset;
+                        template = templateObj as Preset;
                     else if (templateObj is byte[])
-                        t = Preset.FromBytes(templateObj as byte[]);
+                        template = Preset.FromBytes(templateObj as byte[]);
 
                 }
                 catch { }
 
                 // Rows with no usable template are skipped and are not counted in cardsDrawn.
-                if (t == null)
+                if (template == null)
                     continue;
 
                 // Go through the process of drawing a single card:
                 // Setup the current card bitmap if it doesn't exist or its size is wrong
-                if (currentCard == null || currentCard.Width != t.CardDimensionsPx.Width || currentCard.Height != t.CardDimensionsPx.Height)
+                if (currentCard == null || currentCard.Width != template.CardDimensionsPx.Width || currentCard.Height != template.CardDimensionsPx.Height)
                 {
                     // Delete if present
                     if (currentCardG != null)
@@ -254,7 +254,7 @@ namespace Card_Builder
 
                     try
                     {
-                        currentCard = new Bitmap(t.CardDimensionsPx.Width, t.CardDimensionsPx.Height);
+                        currentCard = new Bitmap(template.CardDimensionsPx.Width, template.CardDimensionsPx.Height);
                     }
                     catch
                     {
@@ -267,7 +267,7 @@ namespace Card_Builder
                 }
 
                 // Render the card
-                CardPainter.DrawPreviewCard(Press.Game, t, 
+                CardPainter.DrawPreviewCard(Press.Game, template, 
                     CardPainter.RenderParameters.HighQuality, dataReader, currentCard);
 
                 // Save the image
@@ -288,7 +288,7 @@ namespace Card_Builder
                     // Size on paper comes from the card's size in inches times the paper PPI, not
                     // from the rendered bitmap's pixel size. DrawImage scales the card into this
                     // rectangle.
-                    Size cardSize = new Size(HelperFunctions.Round(t.CardWidth * ExportParams.PaperPPI), HelperFunctions.Round(t.CardHeight * ExportParams.PaperPPI));
+                    Size cardSize = new Size(HelperFunctions.Round(template.CardWidth * ExportParams.PaperPPI), HelperFunctions.Round(template.CardHeight * ExportParams.PaperPPI));
 
                     // Check if we should go to the next line
                     if (currentPosition.Right + cardSize.Width > ExportParams.PaperWidth)
@@ -350,7 +350,7 @@ namespace Card_Builder
                         // reports 0, which SetResolution refuses, so it cannot be restored.)
                         using (Bitmap copy = (Bitmap)currentCard.Clone())
                         {
-                            copy.SetResolution(t.CardPpi, t.CardPpi);
+                            copy.SetResolution(template.CardPpi, template.CardPpi);
                             copy.Save(Path.Combine(singleFolder.FullName, GetSingleImageFilename(cardIndex)), ImageFormat.Png);
                         }
                     }
@@ -465,12 +465,12 @@ namespace Card_Builder
                     }
                 }
 
-                string addon = cardsDrawn.ToString();
-                addon += " card";
-                addon += cardsDrawn == 1 ? "" : "s";
-                addon += " saved successfully.";
+                string message = cardsDrawn.ToString();
+                message += " card";
+                message += cardsDrawn == 1 ? "" : "s";
+                message += " saved successfully.";
 
-                MessageBox.Show(this, addon, "Completed", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                MessageBox.Show(this, message, "Completed", MessageBoxButtons.OK, MessageBoxIcon.Information);
             }
 
             // The data reader and connection are disposed on both the cancel and success paths, so

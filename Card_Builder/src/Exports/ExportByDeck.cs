@@ -190,8 +190,7 @@ namespace Card_Builder.Exports
             //Open browse window to where the text box goes
             try
             {
-                string path = Path.GetFullPath(txtBrowse.Text);
-                browse.SelectedPath = path;
+                browse.SelectedPath = Path.GetFullPath(txtBrowse.Text);
                 // Typing a parsable path and opening the browser marks the folder as chosen by the
                 // user, so later deck changes no longer overwrite it, even if the browser is
                 // cancelled.
@@ -224,14 +223,14 @@ namespace Card_Builder.Exports
             {
                 while (results.Read())
                 {
-                    Preset pset = TemplateBuilder.GetPreset(Press.Game, Convert.ToInt32(results[DeckEditor.ContentTableTemplateColumn]));
+                    Preset preset = TemplateBuilder.GetPreset(Press.Game, Convert.ToInt32(results[DeckEditor.ContentTableTemplateColumn]));
 
                     //Might have orphaned templates or decks
                     //**************************************
-                    if (pset == null)
+                    if (preset == null)
                         continue;
 
-                    maxPpi = Math.Max(maxPpi, pset.CardPpi);
+                    maxPpi = Math.Max(maxPpi, preset.CardPpi);
                 }
             }
 
@@ -252,7 +251,6 @@ namespace Card_Builder.Exports
 
             //Run the export with a progress dialog
             //*************************************
-            PrintingPress Press = this.Press;
             ExportParams param = new ExportParams
             {
                 CardCount = DeckEditor.GetCardsInDeck(Press, deckName),
@@ -293,11 +291,11 @@ namespace Card_Builder.Exports
             private IGetData CardRow;
 
             /// <summary>
-            /// "PPSys_Template_Col" is answered with the loaded template rather than a card column;
+            /// ExportParams.TemplateColumnName is answered with the loaded template rather than a card column;
             /// every other name is passed through to the current card row.
             /// </summary>
-            public object this[string name] => name == "PPSys_Template_Col"
-                ? (object)CurrentTemplate
+            public object this[string name] => name == ExportParams.TemplateColumnName
+                ? CurrentTemplate
                 : CardRow[name];
 
             public object this[int i] => CardRow[i];
@@ -338,25 +336,25 @@ namespace Card_Builder.Exports
 
                 // These ids are read as integers with Convert.ToInt32, so a null or non-numeric
                 // cell throws here rather than being skipped.
-                DataRow deckElements = DeckTable.Rows[CurrentDeckElement];
-                int cardType = Convert.ToInt32(deckElements[DeckEditor.ContentTableCardTypeColumn]);
-                int cardId = Convert.ToInt32(deckElements[DeckEditor.ContentTableCardColumn]);
-                int templateId = Convert.ToInt32(deckElements[DeckEditor.ContentTableTemplateColumn]);
+                DataRow deckElement = DeckTable.Rows[CurrentDeckElement];
+                int cardTypeId = Convert.ToInt32(deckElement[DeckEditor.ContentTableCardTypeColumn]);
+                int cardId = Convert.ToInt32(deckElement[DeckEditor.ContentTableCardColumn]);
+                int templateId = Convert.ToInt32(deckElement[DeckEditor.ContentTableTemplateColumn]);
 
                 //Load the template and card data
                 //*******************************
-                string cardTable = Convert.ToString(
+                string cardTypeName = Convert.ToString(
                     Game.ExecuteScalar(
                         $"SELECT {CardTypes.KeyColumn.AddTableBrackets()}" +
                         $" FROM {CardTypes.MetaTableName.AddTableBrackets()}" +
                         $" WHERE {CardTypes.IDColumn.AddTableBrackets()} = @TypeID",
-                        new GameData.QueryParameter("TypeID", cardType)
+                        new GameData.QueryParameter("TypeID", cardTypeId)
                     )
                 );
                 // A template id with no preset leaves CurrentTemplate null, and Read still returns
                 // true for that card.
                 CurrentTemplate = TemplateBuilder.GetPreset(Game, templateId);
-                CardRow = CardTypes.GetSingleCardFromFullCardView(Game, cardTable, cardId);
+                CardRow = CardTypes.GetSingleCardFromFullCardView(Game, cardTypeName, cardId);
 
                 return true;
             }

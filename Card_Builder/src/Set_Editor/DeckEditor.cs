@@ -82,8 +82,8 @@ namespace Card_Builder.Set_Editor
             // The word "card" is chosen from the total count, while the displayed number is the
             // filtered one. For example, 2 of 5 with a filter gives "Cards in Deck (2/5 cards -
             // filtered):".
-            var count = MaxCardCount != 1 ? "cards" : "card";
-            return String.Format("Cards in Deck ({0}{1} {2}{3}):", CurrentCardCount, Filtered ? "/" + MaxCardCount : "", count, Filtered ? " - filtered" : "");
+            var cardWord = MaxCardCount != 1 ? "cards" : "card";
+            return String.Format("Cards in Deck ({0}{1} {2}{3}):", CurrentCardCount, Filtered ? "/" + MaxCardCount : "", cardWord, Filtered ? " - filtered" : "");
         }
 
         /// <summary>
@@ -132,14 +132,14 @@ namespace Card_Builder.Set_Editor
                     ColumnCollection cardCollection;
                     var cardQuery = CardTypes.GetFullCardViewQuery(Data, Convert.ToString(dataRow["CTNAME"]), true, out cardCollection);
 
-                    DeckViewContainer setctn = new DeckViewContainer();
-                    setctn.CardTypeUserFriendlyName = name;
-                    setctn.CardTypeFullName = tableName;
-                    setctn.CardTypeID = cardTypeId;
-                    setctn.Query = cardQuery;
-                    setctn.Columns = cardCollection;
-                    setctn.UsedCard = new List<int>();
-                    dict.Add(cardTypeId, setctn);
+                    DeckViewContainer container = new DeckViewContainer();
+                    container.CardTypeUserFriendlyName = name;
+                    container.CardTypeFullName = tableName;
+                    container.CardTypeID = cardTypeId;
+                    container.Query = cardQuery;
+                    container.Columns = cardCollection;
+                    container.UsedCard = new List<int>();
+                    dict.Add(cardTypeId, container);
                 }
                 var cardId = Convert.ToInt32(dataRow["CARDID"]);
                 dict[cardTypeId].UsedCard.Add(cardId);
@@ -164,7 +164,7 @@ namespace Card_Builder.Set_Editor
             // every type block that follows is preceded by " UNION ".
             sb.Append(" WHERE 1=0");
 
-            var innerItem = 0;
+            var aliasIndex = 0;
 
             // Each distinct card type in the deck adds one SELECT over that type's full card view,
             // aliased a0, a1 and so on, and filtered to the card IDs the deck actually uses.
@@ -175,7 +175,7 @@ namespace Card_Builder.Set_Editor
                     sb.Append(" UNION ");
                 }
 
-                string tableAlias = "a" + innerItem;
+                string tableAlias = "a" + aliasIndex;
                 sb.Append(" SELECT ");
                 sb.Append(item.Key);
                 sb.Append(" AS ");
@@ -192,7 +192,7 @@ namespace Card_Builder.Set_Editor
                 sb.Append(", ''");
 
                 // This is the column we want to pass along - get the first non-primary-key data column for later use
-                ColumnData firstcD = null;
+                ColumnData firstDataColumn = null;
 
                 // Image columns and the primary key are left out of the text. The first column
                 // that remains also becomes the short display value.
@@ -201,9 +201,9 @@ namespace Card_Builder.Set_Editor
                     if (!column.IsImageColumn && !column.IsPrimaryKey)                       
                     {
                         // save the first column for later
-                        if (firstcD == null)
+                        if (firstDataColumn == null)
                         {
-                            firstcD = column;
+                            firstDataColumn = column;
                         }
 
                         sb.Append(" || '");
@@ -225,15 +225,15 @@ namespace Card_Builder.Set_Editor
                 sb.Append(", ");
 
                 // only display the first column in the short display
-                if (firstcD != null)
+                if (firstDataColumn != null)
                 {
                     sb.Append("'");
-                    sb.Append(firstcD.DisplayName.Replace("'", "''"));
+                    sb.Append(firstDataColumn.DisplayName.Replace("'", "''"));
                     sb.Append("' || ': ' || ");
                     sb.Append(" COALESCE(");
                     sb.Append(add(tableAlias));
                     sb.Append(".");
-                    sb.Append(add(firstcD.DisplayName));
+                    sb.Append(add(firstDataColumn.DisplayName));
                     sb.Append(", '(none)')");
                 }
                 else
@@ -257,7 +257,7 @@ namespace Card_Builder.Set_Editor
                 // The used card IDs are written into the query as an IN list. These values come
                 // from integer conversions of database rows.
                 bool first = true;
-                foreach (var i in item.Value.UsedCard)
+                foreach (var cardId in item.Value.UsedCard)
                 {
                     if (first)
                     {
@@ -267,10 +267,10 @@ namespace Card_Builder.Set_Editor
                     {
                         sb.Append(", ");
                     }
-                    sb.Append(i);
+                    sb.Append(cardId);
                 }
                 sb.Append(" )");
-                ++innerItem;
+                ++aliasIndex;
             }
 
             // The outer query joins the deck's content table to the template table and to the
@@ -278,7 +278,7 @@ namespace Card_Builder.Set_Editor
             // are only unique within their own card type.
             StringBuilder fullQuerySb = new StringBuilder();
             string cardUnionTableAlias = "CVA";
-            string cardCount = "Count"; 
+            string cardCount = ContentTableCountColumn;
             string templateColumn = "Template";
             
             fullQuerySb.Append("SELECT ");
@@ -479,8 +479,8 @@ namespace Card_Builder.Set_Editor
                     cbCardType.ValueMember = CardTypes.IDColumn;
                     cbCardType.DataSource = cardTypes;
 
-                    // The argument 2 is passed to ControlPersist alongside the grid. What it
-                    // stands for is not shown here.
+                    // The 2 is the grid column (by index) that takes the current cell again after
+                    // the rebind.
                     using (ControlPersist.Get(dgvDeckView, 2))
                     {
                         ColumnCollection columns;
@@ -609,11 +609,11 @@ namespace Card_Builder.Set_Editor
                 lbDecks.Text = DefaultDeckCount;
                 return;
             }
-            ((DataTable)lbDecks.DataSource).RowChanging += RefreshCardTypeCount;
-            RefreshCardTypeCount(sender, e);
+            ((DataTable)lbDecks.DataSource).RowChanging += RefreshDeckCount;
+            RefreshDeckCount(sender, e);
         }
 
-        private void RefreshCardTypeCount(object sender, EventArgs e)
+        private void RefreshDeckCount(object sender, EventArgs e)
         {
             if (lbDecks.DataSource == null)
             {
@@ -796,10 +796,10 @@ namespace Card_Builder.Set_Editor
             Image preview;
             try
             {
-                // The preview is sized from the template's pixel dimensions with 200 passed to
-                // Resize. Any exception while sizing or drawing clears the tooltip instead of
+                // The preview is sized from the template's pixel dimensions to the card tooltip
+                // size of Card Data. Any exception while sizing or drawing clears the tooltip instead of
                 // propagating.
-                Size previewSize = HelperFunctions.Resize(preset.CardDimensionsPx, 200, false);
+                Size previewSize = HelperFunctions.Resize(preset.CardDimensionsPx, Card_Data.CardData.TooltipSideSize, false);
                 preview = new Bitmap(previewSize.Width, previewSize.Height);
                 CardPainter.DrawPreviewCard(Game, cardTypeName, preset, CardPainter.RenderParameters.Performance, cardId, preview);
             }
@@ -933,7 +933,7 @@ namespace Card_Builder.Set_Editor
             return false;
         }
 
-        public static bool DuplicateDecks(PrintingPress PrintingPress, ICollection<TableIdentifier> Types, out IEnumerable<TableIdentifier> CreatedTables)
+        public static bool DuplicateDecks(PrintingPress PrintingPress, ICollection<TableIdentifier> Decks, out IEnumerable<TableIdentifier> CreatedTables)
         {
             List<TableIdentifier> created = new List<TableIdentifier>();
             CreatedTables = created;
@@ -943,12 +943,12 @@ namespace Card_Builder.Set_Editor
                 IReadData reader = PrintingPress.Game.ExecuteReader("SELECT " + HelperFunctions.AddTableBrackets(KeyColumn) + " FROM " + HelperFunctions.AddTableBrackets(MetaTableName));
                 while (reader.Read())
                 {
-                    existingNames.Add(((IGetData)reader)[KeyColumn] as string);
+                    existingNames.Add(reader[KeyColumn] as string);
                 }
 
-                foreach (TableIdentifier type in Types)
+                foreach (TableIdentifier deck in Decks)
                 {
-                    string oldName = type.Name;
+                    string oldName = deck.Name;
                     // The existing names are collected once and then extended with each new name.
                     // This way, duplicating several decks in one call never produces two copies
                     // with the same name.
@@ -997,27 +997,27 @@ namespace Card_Builder.Set_Editor
             }
         }
 
-        public static bool DeleteDecks(PrintingPress PrintingPress, ICollection<TableIdentifier> Types)
+        public static bool DeleteDecks(PrintingPress PrintingPress, ICollection<TableIdentifier> Decks)
         {
-            if (Types.Count <= 0)
+            if (Decks.Count <= 0)
             {
                 return true;
             }
             // Answering No returns false, so the caller skips the refresh. An empty selection
             // returns true without asking.
-            if (MessageBox.Show(String.Format("Are you sure you want to delete {0} deck(s)?", Types.Count), "Confirm Delete", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
+            if (MessageBox.Show(String.Format("Are you sure you want to delete {0} deck(s)?", Decks.Count), "Confirm Delete", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
             {
                 return false;
             }
             using (PrintingPress.Game.CreateConnection())
             {
-                foreach (TableIdentifier type in Types)
+                foreach (TableIdentifier deck in Decks)
                 {
                     // Each deck is removed by ID from the meta table, and then its content table
                     // is dropped by name.
                     PrintingPress.Game.ExecuteNonQuery("DELETE FROM " + HelperFunctions.AddTableBrackets(MetaTableName) + " WHERE " + HelperFunctions.AddTableBrackets(IDColumn) + " = @ID",
-                        new GameData.QueryParameter("ID", type.ID));
-                    PrintingPress.Game.ExecuteNonQuery("DROP TABLE " + GetFullTableName(type.Name));
+                        new GameData.QueryParameter("ID", deck.ID));
+                    PrintingPress.Game.ExecuteNonQuery("DROP TABLE " + GetFullTableName(deck.Name));
                 }
             }
             return true;
@@ -1061,7 +1061,7 @@ namespace Card_Builder.Set_Editor
                 {
                     while (reader.Read())
                     {
-                        string table = GetFullTableName(Convert.ToString(((IGetData)reader)[KeyColumn]));
+                        string table = GetFullTableName(Convert.ToString(reader[KeyColumn]));
                         // With no template IDs the list is empty, which produces "IN ()".
                         string query = "SELECT COUNT(*) FROM " + HelperFunctions.AddTableBrackets(table) + " WHERE " + HelperFunctions.AddTableBrackets(ContentTableTemplateColumn) + " IN (" + ids.ToString() + ")";
                         object count = PrintingPress.Game.ExecuteScalar(query);
@@ -1092,7 +1092,7 @@ namespace Card_Builder.Set_Editor
                 {
                     while (reader.Read())
                     {
-                        string table = GetFullTableName(Convert.ToString(((IGetData)reader)[KeyColumn]));
+                        string table = GetFullTableName(Convert.ToString(reader[KeyColumn]));
                         string query = "SELECT COUNT(*) FROM " + HelperFunctions.AddTableBrackets(table) + " WHERE " + HelperFunctions.AddTableBrackets(ContentTableCardColumn) + " IN (" + ids.ToString() + ")";
                         object count = PrintingPress.Game.ExecuteScalar(query);
                         if (count != null && count != DBNull.Value && Convert.ToInt32(count) > 0)
@@ -1126,7 +1126,7 @@ namespace Card_Builder.Set_Editor
                 {
                     while (reader.Read())
                     {
-                        string table = GetFullTableName(Convert.ToString(((IGetData)reader)[KeyColumn]));
+                        string table = GetFullTableName(Convert.ToString(reader[KeyColumn]));
                         string query = "DELETE FROM " + HelperFunctions.AddTableBrackets(table) + " WHERE " + HelperFunctions.AddTableBrackets(ContentTableTemplateColumn) + " IN (" + ids.ToString() + ")";
                         PrintingPress.Game.ExecuteNonQuery(query);
                     }
@@ -1156,7 +1156,7 @@ namespace Card_Builder.Set_Editor
                 {
                     while (reader.Read())
                     {
-                        string table = GetFullTableName(Convert.ToString(((IGetData)reader)[KeyColumn]));
+                        string table = GetFullTableName(Convert.ToString(reader[KeyColumn]));
                         string query = "DELETE FROM " + HelperFunctions.AddTableBrackets(table) + " WHERE " + HelperFunctions.AddTableBrackets(ContentTableCardColumn) + " IN (" + ids.ToString() + ")";
                         PrintingPress.Game.ExecuteNonQuery(query);
                     }
