@@ -329,7 +329,7 @@ namespace Card_Builder {
 
                     }
                     if (col.IsImageColumn) {
-                        str.Append(String.Format("CAST(NULL AS BLOB) AS ", "ppsys_insertEmptyBlob_getDisplayViewString"));
+                        str.Append("CAST(NULL AS BLOB) AS ");
                     }
                     str.Append(HelperFunctions.AddTableBrackets(col.DisplayName));
                 }

@@ -252,7 +252,7 @@ namespace Card_Builder.Tests
 				};
 				click("btnDeckDuplicate", "Starter_1", 2);
 				TypeNames(new Queue<string>(new[] { "Side" }));
-				click("ntmDeckAdd", "Side", 0);
+				click("btnDeckAdd", "Side", 0);
 				TestUtil.AnswerMessageBox("Yes");
 				click("btnDeckDelete", "", 0);
 			}

@@ -557,7 +557,7 @@ namespace Card_Builder.Card_Metadata
         private void dgvAttributes_Refresher(object sender, EventArgs e)
         {
             btnAttributeEdit.Enabled = editAttributeToolStripMenuItem.Enabled = (dgvAttributes.SelectedRows.Count == 1);
-            duplicateAttributeToolStripMenuItem.Enabled = deleteAttributeToolStripMenuItem.Enabled = btnAttributeDupliate.Enabled = btnAttributeDelete.Enabled = (dgvAttributes.SelectedRows.Count > 0);
+            duplicateAttributeToolStripMenuItem.Enabled = deleteAttributeToolStripMenuItem.Enabled = btnAttributeDuplicate.Enabled = btnAttributeDelete.Enabled = (dgvAttributes.SelectedRows.Count > 0);
             bool isPartialSelection = (dgvAttributes.SelectedRows.Count < dgvAttributes.Rows.Count && dgvAttributes.SelectedRows.Count > 0);
             bool isUpPossible = false;
             bool isDownPossible = false;
@@ -1577,7 +1577,7 @@ namespace Card_Builder.Card_Metadata
             }
         }
 
-        private void btnAttributeDupliate_Click(object sender, EventArgs e)
+        private void btnAttributeDuplicate_Click(object sender, EventArgs e)
         {
             DuplicateAttributes();
         }
@@ -1774,7 +1774,7 @@ namespace Card_Builder.Card_Metadata
             this.label3 = new System.Windows.Forms.Label();
             this.dgvAttributes = new System.Windows.Forms.DataGridView();
             this.btnAttributeDelete = new System.Windows.Forms.Button();
-            this.btnAttributeDupliate = new System.Windows.Forms.Button();
+            this.btnAttributeDuplicate = new System.Windows.Forms.Button();
             this.btnAttributeEdit = new System.Windows.Forms.Button();
             this.btnAttributeAdd = new System.Windows.Forms.Button();
             this.lblAttributeHeader = new System.Windows.Forms.Label();
@@ -1887,7 +1887,7 @@ namespace Card_Builder.Card_Metadata
             this.splitContainer1.Panel2.Controls.Add(this.label3);
             this.splitContainer1.Panel2.Controls.Add(this.dgvAttributes);
             this.splitContainer1.Panel2.Controls.Add(this.btnAttributeDelete);
-            this.splitContainer1.Panel2.Controls.Add(this.btnAttributeDupliate);
+            this.splitContainer1.Panel2.Controls.Add(this.btnAttributeDuplicate);
             this.splitContainer1.Panel2.Controls.Add(this.btnAttributeEdit);
             this.splitContainer1.Panel2.Controls.Add(this.btnAttributeAdd);
             this.splitContainer1.Panel2.Controls.Add(this.lblAttributeHeader);
@@ -2070,19 +2070,19 @@ namespace Card_Builder.Card_Metadata
             this.btnAttributeDelete.UseVisualStyleBackColor = true;
             this.btnAttributeDelete.Click += new System.EventHandler(this.btnAttributeDelete_Click);
             // 
-            // btnAttributeDupliate
+            // btnAttributeDuplicate
             // 
-            this.btnAttributeDupliate.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-            this.btnAttributeDupliate.Enabled = false;
-            this.btnAttributeDupliate.Location = new System.Drawing.Point(354, 291);
-            this.btnAttributeDupliate.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
-            this.btnAttributeDupliate.Name = "btnAttributeDupliate";
-            this.btnAttributeDupliate.Size = new System.Drawing.Size(28, 28);
-            this.btnAttributeDupliate.TabIndex = 5;
-            this.btnAttributeDupliate.Text = "☍";
-            this.ttHover.SetToolTip(this.btnAttributeDupliate, "Duplicate attributes");
-            this.btnAttributeDupliate.UseVisualStyleBackColor = true;
-            this.btnAttributeDupliate.Click += new System.EventHandler(this.btnAttributeDupliate_Click);
+            this.btnAttributeDuplicate.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.btnAttributeDuplicate.Enabled = false;
+            this.btnAttributeDuplicate.Location = new System.Drawing.Point(354, 291);
+            this.btnAttributeDuplicate.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
+            this.btnAttributeDuplicate.Name = "btnAttributeDuplicate";
+            this.btnAttributeDuplicate.Size = new System.Drawing.Size(28, 28);
+            this.btnAttributeDuplicate.TabIndex = 5;
+            this.btnAttributeDuplicate.Text = "☍";
+            this.ttHover.SetToolTip(this.btnAttributeDuplicate, "Duplicate attributes");
+            this.btnAttributeDuplicate.UseVisualStyleBackColor = true;
+            this.btnAttributeDuplicate.Click += new System.EventHandler(this.btnAttributeDuplicate_Click);
             // 
             // btnAttributeEdit
             // 
@@ -2321,7 +2321,7 @@ namespace Card_Builder.Card_Metadata
         private System.Windows.Forms.Label label2;
         private System.Windows.Forms.Label lblCardTypeName;
         private System.Windows.Forms.Button btnAttributeDelete;
-        private System.Windows.Forms.Button btnAttributeDupliate;
+        private System.Windows.Forms.Button btnAttributeDuplicate;
         private System.Windows.Forms.Button btnAttributeEdit;
         private System.Windows.Forms.Button btnAttributeAdd;
         private System.Windows.Forms.Label lblAttributeHeader;

@@ -53,7 +53,7 @@ namespace Card_Builder.Set_Editor
         private Label lblDeckCount;
         private Button btnDeckDuplicate;
         private Button btnDeckDelete;
-        private Button ntmDeckAdd;
+        private Button btnDeckAdd;
         private Label lblDeckName;
         private Button btnDuplicateCard;
         private Button btnDeleteCard;
@@ -1388,7 +1388,7 @@ namespace Card_Builder.Set_Editor
             }
         }
 
-        private void ntmDeckAdd_Click(object sender, EventArgs e)
+        private void btnDeckAdd_Click(object sender, EventArgs e)
         {
             this.AddDeck();
         }
@@ -1538,7 +1538,7 @@ namespace Card_Builder.Set_Editor
             this.lblDeckCount = new Label();
             this.btnDeckDuplicate = new Button();
             this.btnDeckDelete = new Button();
-            this.ntmDeckAdd = new Button();
+            this.btnDeckAdd = new Button();
             this.lbDecks = new ListBox();
             this.label1 = new Label();
             this.tableLayoutPanel1 = new TableLayoutPanel();
@@ -1591,7 +1591,7 @@ namespace Card_Builder.Set_Editor
             this.splitContainer1.Panel1.Controls.Add(this.lblDeckCount);
             this.splitContainer1.Panel1.Controls.Add(this.btnDeckDuplicate);
             this.splitContainer1.Panel1.Controls.Add(this.btnDeckDelete);
-            this.splitContainer1.Panel1.Controls.Add(this.ntmDeckAdd);
+            this.splitContainer1.Panel1.Controls.Add(this.btnDeckAdd);
             this.splitContainer1.Panel1.Controls.Add(this.lbDecks);
             this.splitContainer1.Panel1.Controls.Add(this.label1);
             this.splitContainer1.Panel2.BackColor = SystemColors.Control;
@@ -1643,18 +1643,18 @@ namespace Card_Builder.Set_Editor
             this.btnDeckDelete.UseVisualStyleBackColor = true;
             this.btnDeckDelete.Click += new EventHandler(this.btnDeckDelete_Click);
             // 
-            // ntmDeckAdd
+            // btnDeckAdd
             // 
-            this.ntmDeckAdd.Anchor = AnchorStyles.Bottom;
-            this.ntmDeckAdd.Location = new Point(21, 402);
-            this.ntmDeckAdd.Margin = new Padding(3, 2, 3, 2);
-            this.ntmDeckAdd.Name = "ntmDeckAdd";
-            this.ntmDeckAdd.Size = new Size(28, 28);
-            this.ntmDeckAdd.TabIndex = 6;
-            this.ntmDeckAdd.Text = "+";
-            this.ttHover.SetToolTip(this.ntmDeckAdd, "Add a deck");
-            this.ntmDeckAdd.UseVisualStyleBackColor = true;
-            this.ntmDeckAdd.Click += new EventHandler(this.ntmDeckAdd_Click);
+            this.btnDeckAdd.Anchor = AnchorStyles.Bottom;
+            this.btnDeckAdd.Location = new Point(21, 402);
+            this.btnDeckAdd.Margin = new Padding(3, 2, 3, 2);
+            this.btnDeckAdd.Name = "btnDeckAdd";
+            this.btnDeckAdd.Size = new Size(28, 28);
+            this.btnDeckAdd.TabIndex = 6;
+            this.btnDeckAdd.Text = "+";
+            this.ttHover.SetToolTip(this.btnDeckAdd, "Add a deck");
+            this.btnDeckAdd.UseVisualStyleBackColor = true;
+            this.btnDeckAdd.Click += new EventHandler(this.btnDeckAdd_Click);
             // 
             // lbDecks
             // 
