@@ -1345,7 +1345,7 @@ namespace Card_Builder.Set_Editor
                 foreach (DataGridViewRow row in dgvDeckView.SelectedRows)
                 {
                     // Deck-view rows are identified by their hidden ID column.
-                    entries.Add(Convert.ToInt32(row.Cells[CardTypes.IDColumn].Value));
+                    entries.Add(Convert.ToInt32(row.Cells[IDColumn].Value));
                 }
                 if (DuplicateCardsInDeck(this.PrintingPress, deckName, duplicates, entries))
                 {
@@ -1379,7 +1379,7 @@ namespace Card_Builder.Set_Editor
                 List<int> entries = new List<int>();
                 foreach (DataGridViewRow row in dgvDeckView.SelectedRows)
                 {
-                    entries.Add(Convert.ToInt32(row.Cells[CardTypes.IDColumn].Value));
+                    entries.Add(Convert.ToInt32(row.Cells[IDColumn].Value));
                 }
                 if (DeleteCardsInDeck(this.PrintingPress, deckName, duplicates, entries))
                 {
