@@ -957,12 +957,13 @@ namespace Card_Builder.Card_Metadata
             if (!string.IsNullOrWhiteSpace(orderString))
             {
                 string[] sortOrderIndexes = orderString.Split(new char[] { ColumnOrderDelimiter }, StringSplitOptions.RemoveEmptyEntries);
+                List<int> removedPositions = toSkip.Where(k => k < sortOrderIndexes.Length).Select(k => int.Parse(sortOrderIndexes[k])).ToList();
                 for (int j = 0; j < sortOrderIndexes.Length; j++)
                 {
                     int curInd = int.Parse(sortOrderIndexes[j]);
                     if (toSkip.Contains(j))
                         continue;
-                    curInd -= toSkip.Count(k => k < sortOrderIndexes.Length && int.Parse(sortOrderIndexes[k]) < curInd);
+                    curInd -= removedPositions.Count(p => p < curInd);
                     newOrder.Add(curInd);
                 }
             }
