@@ -291,8 +291,8 @@ namespace Card_Builder.Exports
             private IGetData CardRow;
 
             /// <summary>
-            /// ExportParams.TemplateColumnName is answered with the loaded template rather than a card column;
-            /// every other name is passed through to the current card row.
+            /// ExportParams.TemplateColumnName is answered with the loaded template rather than a
+            /// card column; every other name is passed through to the current card row.
             /// </summary>
             public object this[string name] => name == ExportParams.TemplateColumnName
                 ? CurrentTemplate

@@ -797,8 +797,8 @@ namespace Card_Builder.Set_Editor
             try
             {
                 // The preview is sized from the template's pixel dimensions to the card tooltip
-                // size of Card Data. Any exception while sizing or drawing clears the tooltip instead of
-                // propagating.
+                // size of Card Data. Any exception while sizing or drawing clears the tooltip
+                // instead of propagating.
                 Size previewSize = HelperFunctions.Resize(preset.CardDimensionsPx, Card_Data.CardData.TooltipSideSize, false);
                 preview = new Bitmap(previewSize.Width, previewSize.Height);
                 CardPainter.DrawPreviewCard(Game, cardTypeName, preset, CardPainter.RenderParameters.Performance, cardId, preview);
